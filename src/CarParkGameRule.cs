@@ -1232,7 +1232,7 @@ public class CarParkGameRule : SDKComponent
     /// The truck and the loader are instantiated once and then reused. Only one is active at a
     /// time, and car, userCar and the animation control are rebound to whichever was just loaded.
     /// </summary>
-    public void LoadVehicleInLevel(CarType _cartype, Transform _targetTransform, float offsetY)
+    public void LoadVehicleInLevel(CarType _cartype, Transform _targetTransform, float offsetY = 1f)
     {
         if (_cartype == CarType.GarbageTruck)
         {

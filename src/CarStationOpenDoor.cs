@@ -1,4 +1,5 @@
 using UnityEngine;
+using eeGames.Widget;
 using System.Collections.Generic;
 
 public class CarStationOpenDoor : MonoBehaviour

@@ -69,7 +69,7 @@ public class CareerManager : MonoBehaviour
 
     public void InitData()
     {
-        GameDataEditor.GDECarData carData = Main.Sington().GetUserData().nowcar.TryGetCustom<GameDataEditor.GDECarData>();
+        GameDataEditor.GDECarData carData = Main.Sington().TryGetCustom<GameDataEditor.GDECarData>(Main.Sington().GetUserData().nowcar);
         // Tank size grows with car level; for example a start of 5, level 2 and a step of 2.5
         // gives 10 bins. Fractions are truncated.
         this.maxCollectGarageNUm = (int)(carData.tankStart + carData.nowLevel * carData.addTank);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eeGames.Widget;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.Events;

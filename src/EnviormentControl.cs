@@ -192,7 +192,7 @@ public class EnviormentControl : MonoBehaviour {
         // it, e.g. 1 s + 0.5 × 4 s = 3 s.
         DOVirtual.DelayedCall(this.watchTime,()=> {
             DOVirtual.DelayedCall(0.01f,()=> {
-                milaTor.Widget.UITween. ShowTween("UpgradeLevel3Hide",true);
+                eeGames.Widget.UITween. ShowTween("UpgradeLevel3Hide",true);
             },false);
             DOVirtual.DelayedCall(0.5f * this.durationList[2],()=> {
                 for (int i = 0; i < this.hideINLevel3.Count; i++) {
@@ -204,9 +204,9 @@ public class EnviormentControl : MonoBehaviour {
                     }
                     // SetTweenShow comes before the building overlay is hidden and the show tween
                     // plays.
-                    milaTor.Widget.UITween.SetTweenShow("UpgradeLevel3Show");
+                    eeGames.Widget.UITween.SetTweenShow("UpgradeLevel3Show");
                     CarParkGameRule.single.uiCtrl.buildingAnimation.SetActive(false);
-                    milaTor.Widget.UITween.ShowTween("UpgradeLevel3Show", true);
+                    eeGames.Widget.UITween.ShowTween("UpgradeLevel3Show", true);
                     DOVirtual.DelayedCall(this.endTimeList[2],()=> {
                         this.cameraList[2].SetActive(false);
                         this.MainCameraRe.SetActive(true);
@@ -231,7 +231,7 @@ public class EnviormentControl : MonoBehaviour {
         CarParkGameRule.single.uiCtrl.ToggleWithoutAnimationUI(false);
         DOVirtual.DelayedCall(this.watchTime, () => {
             DOVirtual.DelayedCall(0.01f, () => {
-                milaTor.Widget.UITween.ShowTween("UpgradeLevel4Hide", true);
+                eeGames.Widget.UITween.ShowTween("UpgradeLevel4Hide", true);
             }, false);
             DOVirtual.DelayedCall(0.5f * this.durationList[3], () => {
                 for (int i = 0; i < this.hideInLevel4.Count; i++) {
@@ -241,9 +241,9 @@ public class EnviormentControl : MonoBehaviour {
                     for (int i = 0; i < this.showInLevel4.Count; i++) {
                         this.showInLevel4[i].SetActive(true);
                     }
-                    milaTor.Widget.UITween.SetTweenShow("UpgradeLevel4Show");
+                    eeGames.Widget.UITween.SetTweenShow("UpgradeLevel4Show");
                     CarParkGameRule.single.uiCtrl.buildingAnimation.SetActive(false);
-                    milaTor.Widget.UITween.ShowTween("UpgradeLevel4Show", true);
+                    eeGames.Widget.UITween.ShowTween("UpgradeLevel4Show", true);
                     DOVirtual.DelayedCall(this.endTimeList[3], () => {
                         this.cameraList[3].SetActive(false);
                         this.MainCameraRe.SetActive(true);
@@ -269,7 +269,7 @@ public class EnviormentControl : MonoBehaviour {
         CarParkGameRule.single.uiCtrl.ToggleWithoutAnimationUI(false);
         DOVirtual.DelayedCall(this.watchTime, () => {
             DOVirtual.DelayedCall(0.01f, () => {
-                milaTor.Widget.UITween.ShowTween("UpgradeLevel5Hide", true);
+                eeGames.Widget.UITween.ShowTween("UpgradeLevel5Hide", true);
             }, false);
             DOVirtual.DelayedCall(0.5f * this.durationList[4], () => {
                 for (int i = 0; i < this.hideInLevel5.Count; i++) {
@@ -279,9 +279,9 @@ public class EnviormentControl : MonoBehaviour {
                     for (int i = 0; i < this.showInLevel5.Count; i++) {
                         this.showInLevel5[i].SetActive(true);
                     }
-                    milaTor.Widget.UITween.SetTweenShow("UpgradeLevel5Show");
+                    eeGames.Widget.UITween.SetTweenShow("UpgradeLevel5Show");
                     CarParkGameRule.single.uiCtrl.buildingAnimation.SetActive(false);
-                    milaTor.Widget.UITween.ShowTween("UpgradeLevel5Show", true);
+                    eeGames.Widget.UITween.ShowTween("UpgradeLevel5Show", true);
                     DOVirtual.DelayedCall(this.endTimeList[4], () => {
                         this.cameraList[4].SetActive(false);
                         this.MainCameraRe.SetActive(true);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eeGames.Widget;
 
 public class HelpUI : MonoBehaviour {
 

@@ -1,6 +1,6 @@
 using DarkTonic.MasterAudio;
 using DG.Tweening;
-using milaTor.Widget;
+using eeGames.Widget;
 using GameDataEditor;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,7 +80,7 @@ public class LevelAndScenePanelControl : SDKComponent
 
     public override void BuySucceeded()
     {
-        List<GDELevelData> levels = GDEDataExtensions.GetDataList<GDELevelData>();
+        List<GDELevelData> levels = Main.Sington().GetDataList<GDELevelData>();
         for (int i = 0; i < levels.Count; i++)
             levels[i].isunlcok = true;
         List<string> keys = Main.Sington().GetKeysBySchema("Level");
@@ -112,7 +112,7 @@ public class LevelAndScenePanelControl : SDKComponent
     {
         // The button stays visible while any level is still locked.
         bool flag = false;
-        List<GDELevelData> levels = GDEDataExtensions.GetDataList<GDELevelData>();
+        List<GDELevelData> levels = Main.Sington().GetDataList<GDELevelData>();
         for (int i = 0; i < levels.Count; i++)
         {
             if (levels[i].isunlcok == false)

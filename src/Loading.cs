@@ -88,7 +88,7 @@ public class Loading : MonoBehaviour {
         carTrasnform.localPosition = Vector3.Lerp(carStartPosition , carEndPosition , percentValue); 
     }
 
-    public static void LoadScene(string sceneName,string loadingScene){
+    public static void LoadScene(string sceneName,string loadingScene = "Loading"){
         // loadName is static so it survives into the loading scene, whose Loading reads it.
         loadName = sceneName;;
         ChangeScene.StartChange(loadingScene, 2f);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eeGames.Widget;
 using UnityEngine.UI;
 
 public class MenuTipInfo : MonoBehaviour {

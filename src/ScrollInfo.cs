@@ -1,4 +1,5 @@
 using UnityEngine;
+using eeGames.Widget;
 
 /// <summary>
 /// Shows each banner in infoScrollTween in turn, looping loopInfoCount times, or forever when it is

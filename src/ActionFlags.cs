@@ -1,0 +1,4 @@
+public enum ActionFlags
+{
+	CollectTrashAction, ClearTrashAction, NormalAction
+}

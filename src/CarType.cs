@@ -1,0 +1,4 @@
+public enum CarType
+{
+	GarbageTruck, Loader
+}

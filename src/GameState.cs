@@ -1,0 +1,4 @@
+public enum GameState
+{
+	runing, pause, win, fail
+}

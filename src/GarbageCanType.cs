@@ -1,0 +1,4 @@
+public enum GarbageCanType
+{
+	Harmful, Kichen, Other, Recycle
+}

@@ -1,0 +1,8 @@
+namespace JointItems
+{
+	public enum ConnectItemRotaitonOption
+	{
+		SameRotation,
+		InverseRotation
+	}
+}

@@ -1,0 +1,4 @@
+public enum NavigationOption
+{
+	Map
+}

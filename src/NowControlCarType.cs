@@ -1,0 +1,4 @@
+public enum NowControlCarType
+{
+	garbagetruck, loader
+}

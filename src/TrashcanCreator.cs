@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The root of a level prefab: holds the level's MissionNodes and runs them one after another.
+/// </summary>
+public class TrashcanCreator : MonoBehaviour
+{
+	public List<MissionNode> missionNodes = new List<MissionNode>();
+	public MissionNode nowMissionNode;
+
+	public void LevelInit()
+	{
+		missionNodes = new List<MissionNode>(GetComponentsInChildren<MissionNode>(true));
+		// Every step is prepared first, so the later steps' areas and bins stay hidden until their
+		// turn; then the first one starts.
+		for (int i = 0; i < missionNodes.Count; i++)
+		{
+			missionNodes[i].creator = this;
+			missionNodes[i].MissionInit();
+		}
+		StartMission(0);
+	}
+
+	public void NextMission(MissionNode finished)
+	{
+		int index = missionNodes.IndexOf(finished);
+		if (index >= 0)
+			StartMission(index + 1);
+	}
+
+	void StartMission(int index)
+	{
+		nowMissionNode = index < missionNodes.Count ? missionNodes[index] : null;
+		if (nowMissionNode != null)
+			nowMissionNode.MissionStart();
+	}
+}
