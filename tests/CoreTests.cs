@@ -94,26 +94,21 @@ public class CoreTests : GameTest
 		Assert.Equal(1, SDKManager.Instance().InterstitialsShown);
 	}
 
-	[Fact]
-	public void SceneChangesThroughTheLoadingScreen()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SceneChangesThroughTheLoadingScreen(bool isAsync)
 	{
-		LayOutLoadingScreen(true);
+		LayOutLoadingScreen(isAsync);
 		LoadScene("Cover");
 		Loading.LoadScene("Garage", "Loading");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Loading"));
+		Assert.Equal("Cover", ChangeScene.lastSceneName);
+		Loading loading = Object.FindObjectOfType<Loading>();
+		Engine.Run(1.3f);
+		Assert.InRange(loading.carTrasnform.localPosition.x, 1, 399);
 		Assert.True(RunUntil(() => Application.loadedLevelName == "Garage"));
 		Assert.Equal(new[] { "Cover", "Loading", "Garage" }, Engine.LoadedScenes);
-		Assert.Equal("Cover", ChangeScene.lastSceneName);
-
-		Engine.LoadedScenes.Clear();
-		LayOutLoadingScreen(false);
-		Loading.LoadScene("ingame");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "Loading"));
-		Loading loading = Object.FindObjectOfType<Loading>();
-		Engine.Run(1);
-		float x = loading.carTrasnform.localPosition.x;
-		Assert.InRange(x, 1, 399);
-		Assert.True(RunUntil(() => Application.loadedLevelName == "ingame"));
-		Assert.Equal(new[] { "Loading", "ingame" }, Engine.LoadedScenes);
 	}
 
 	[Fact]

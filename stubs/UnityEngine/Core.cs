@@ -63,9 +63,9 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) => Engine.QueueLoad(name, false);
 		public static void LoadLevel(int index) => Engine.QueueLoad(Engine.SceneName(index), false);
-		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLoad(name, false);
+		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLoad(name, false, true);
 		public static void LoadLevelAdditive(string name) => Engine.QueueLoad(name, true);
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Engine.QueueLoad(name, true);
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Engine.QueueLoad(name, true, true);
 		public static void Quit() => Debug.Log("Application.Quit");
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
 	}
@@ -75,8 +75,9 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
+		internal float start, duration;
 		public bool isDone => done;
-		public float progress => done ? 1f : 0f;
+		public float progress => done ? 1f : duration > 0f ? Mathf.Min(0.9f, 0.9f * (Time.unscaledTime - start) / duration) : 0f;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction

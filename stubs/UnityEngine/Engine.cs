@@ -65,8 +65,8 @@ namespace Stubs
 			RunCoroutines(true);
 			foreach (var d in pendingDestroy.ToArray())
 				if (Time.time + 1e-5f >= d.Value) { pendingDestroy.Remove(d); DestroyNow(d.Key, true); }
-			var loads = pendingLoads.ToArray();
-			pendingLoads.Clear();
+			var loads = pendingLoads.FindAll(l => Time.unscaledTime + 1e-5f >= l.op.start + l.op.duration);
+			pendingLoads.RemoveAll(loads.Contains);
 			foreach (Load l in loads) DoLoad(l);
 		}
 
@@ -108,9 +108,12 @@ namespace Stubs
 		}
 		internal static string SceneName(int index) => index >= 0 && index < sceneNames.Count ? sceneNames[index] : "";
 
-		internal static AsyncOperation QueueLoad(string name, bool additive)
+		// An async load takes AsyncLoadTime seconds of real time, its progress rising meanwhile.
+		public const float AsyncLoadTime = 0.5f;
+
+		internal static AsyncOperation QueueLoad(string name, bool additive, bool async = false)
 		{
-			var l = new Load { name = name, additive = additive, op = new AsyncOperation() };
+			var l = new Load { name = name, additive = additive, op = new AsyncOperation { start = Time.unscaledTime, duration = async ? AsyncLoadTime : 0f } };
 			pendingLoads.Add(l);
 			return l.op;
 		}
