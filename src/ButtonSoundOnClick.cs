@@ -21,6 +21,6 @@ public class ButtonSoundOnClick : MonoBehaviour, IPointerDownHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-
+        source.Play();
     }
 }

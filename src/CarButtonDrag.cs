@@ -82,14 +82,12 @@ public class CarButtonDrag : PageSelect
 	}
 
 	public void OnEndDrag(PointerEventData eventData) {
-		// The message goes out before the flick adjustment below. Receivers get the page derived
-		// from position, not the flicked page.
-		SendDragEnd();
 		draging = false;
 
 		// A drag that already crossed a page is not also flicked, so one gesture moves at most the
-		// pages dragged.
+		// pages dragged. Receivers get the page the list settles on.
 		if (nowPage != oldPage) {
+			SendDragEnd();
 			return;
 		}
 
@@ -119,6 +117,7 @@ public class CarButtonDrag : PageSelect
 		if (nowPage > maxPage - 1) {
 			nowPage = maxPage - 1;
 		}
+		SendDragEnd();
 	}
 
 	public void OnDrag(PointerEventData eventData) {

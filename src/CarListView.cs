@@ -67,6 +67,7 @@ public class CarListView : Widget {
 			garage.nowCar = number;
 			FindObjectOfType<UnlockAnimate>().shake();
 		}
+		garage.FreashPage();
 	}
 
 }

@@ -521,8 +521,12 @@ public class CarParkGameRule : SDKComponent
             uiCtrl.winDoubleRewardPanel.SetActive(false);
             uiCtrl.winOneRewardPanel.GetComponent<WidgetAnimation>().SetPreState();
         }
-        // Marks the next level as unlocked on every win, regardless of stars earned.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlcok = true;
+        // Marks the next level as unlocked on every win, regardless of stars earned; the last level
+        // has none.
+        if (!Main.IsNullOrEmpty(Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1)))
+        {
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlcok = true;
+        }
         // The branch is chosen by which panel was just activated. Only the single-reward path pays
         // here; the double path defers payment to setOneReward or setDoubleReward, so exactly one
         // of them pays.

@@ -194,7 +194,7 @@ public class CarParkUICtrl : MonoBehaviour {
         // Cancels a pending ClosePause hide, so reopening within its 1 s delay does not switch the
         // panel off again.
         DOTween.Kill("ClosePause");
-        CnControls.DpadInputHelper.ToggleControlInput(fail, true);
+        CnControls.DpadInputHelper.ToggleControlInput(false, true);
     }
 
     public void ClosePause() {

@@ -56,9 +56,7 @@ public class CareerManager : MonoBehaviour
         GetAllGarbageCan();
         Init();
         InitData();
-        // The index is taken from allClearPoints.Count but used on allStations, so allStations
-        // needs at least as many entries as there are clear points.
-        randomStationIndex = UnityEngine.Random.Range(0, this.allClearPoints.Count);
+        randomStationIndex = UnityEngine.Random.Range(0, this.allStations.Length);
         careerUI = CarParkGameRule.single.uiManager;
         if (careerUI.careermanager != this)
         {

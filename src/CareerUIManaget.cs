@@ -175,7 +175,7 @@ public class CareerUIManaget : MonoBehaviour {
                 for (int i = 0; i < tianMianButton.Length; i++) {
                     if (tianMianButton[i].activeInHierarchy) {
                         wtachAdToTargetPoint.SetActive(true);
-                        selectToTarget = tianMainUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerClearGarbage>().passTransform;
+                        selectToTarget = tianMainUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerLoaderClearGarbage>().passTransform;
                     }
                 }
             }
@@ -361,14 +361,14 @@ public class CareerUIManaget : MonoBehaviour {
     //新方法
     public void StationClicked(int index) {
         //传递图标破碎的物体的值至UI界面
+        //User data 抓取目标值传递至界面UI
+        garageStationUI[index].GetComponent<SekectMapPoint>().GarbageCanButtonClicked();
         for (int i = 0; i < stationButton.Length; i++) {
             // Only the chosen station's button stays active, which OnEnable later reads to restore
             // the target.
             stationButton[i].SetActive(index == i);
         }
         buttonSlectedIndex = index;
-        //User data 抓取目标值传递至界面UI
-        garageStationUI[index].GetComponent<SekectMapPoint>().GarbageCanButtonClicked();
         // The map moves so the chosen station sits in the middle of the view.
         map.anchoredPosition = -(garageStationUI[index].rectTransform.anchoredPosition);
         wtachAdToTargetPoint.SetActive(true);
@@ -396,16 +396,16 @@ public class CareerUIManaget : MonoBehaviour {
     }
 
     public void TianMaiButtonCLicked(int index) {
+        tianMainUI[index].GetComponent<SekectMapPoint>().GarbageCanButtonClicked();
         for (int i = 0; i < tianMianButton.Length; i++) {
             // Only the chosen loader button stays active, in the same way as StationClicked.
             tianMianButton[i].SetActive(index == i);
         }
         buttonSlectedIndex = index;
-        tianMainUI[index].GetComponent<SekectMapPoint>().GarbageCanButtonClicked();
         // The map moves so the chosen loader point sits in the middle of the view.
         map.anchoredPosition = -(tianMainUI[index].rectTransform.anchoredPosition);
         wtachAdToTargetPoint.SetActive(true);
-        selectToTarget = tianMainUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerClearGarbage>().passTransform;
+        selectToTarget = tianMainUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerLoaderClearGarbage>().passTransform;
     }
 
     public void ChangeFollow(GameObject _target) {

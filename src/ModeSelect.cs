@@ -14,8 +14,6 @@ public class ModeSelect : SDKComponent
     }
 
     public bool isHide = true;
-    public string freeUnlockKey;
-    public string careerUnlockKey;
     public UnityEngine.Events.UnityAction unlockAction;
     public GameObject levelButton;
     public GameObject freeRunButton;
@@ -244,7 +242,7 @@ public class ModeSelect : SDKComponent
 
     public void UnlockMoneyByMoney()
     {
-        SDKManager.Instance().BillItem(this, selectedType == ModeType.Career ? careerUnlockKey : freeUnlockKey);
+        SDKManager.Instance().BillItem(this, selectedType == ModeType.Career ? careerKey : freeKey);
         AnalyticsEvent.LogUnlockGameModeClick(selectedType == ModeType.Career ? "Career" : "Free Run", "ByDollar");
     }
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Whether the level after the current one exists and is unlocked.
+/// Whether the offer to skip to the next level shows: the level after the current one exists and
+/// is still locked.
 /// </summary>
 public static class NextLevelIsUnlock
 {
@@ -9,11 +10,11 @@ public static class NextLevelIsUnlock
 	public static bool CheckShow(GameObject target)
 	{
 		GameDataEditor.GDELevelData next = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1);
-		bool unlocked = !Main.IsNullOrEmpty(next) && next.isunlcok;
+		bool show = !Main.IsNullOrEmpty(next) && !next.isunlcok;
 		if (target != null)
 		{
-			target.SetActive(unlocked);
+			target.SetActive(show);
 		}
-		return unlocked;
+		return show;
 	}
 }

@@ -213,12 +213,14 @@ public class OiShowlPanel : MonoBehaviour
         if (GameObject.Find("OilAddCanvas") == null)
         {
             GameObject tmp = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
+            tmp.name = "OilAddCanvas";
         }
         else
         {
             if (GameObject.Find("OilAddCanvas").activeInHierarchy)
                 return;
             GameObject tmp = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
+            tmp.name = "OilAddCanvas";
         }
     }
 }

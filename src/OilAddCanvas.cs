@@ -70,9 +70,9 @@ public class OilAddCanvas : SDKComponent
             else
             {
                 waitBuyButton.SetActive(false);
-                // The cash option is unmasked only when the price is at or above the player's
-                // money. CashBuy uses the same comparison, so the two must stay in step.
-                if (oilPayMoney >= Main.Sington().GetUserData().money)
+                // The cash option is unmasked only when the player's money covers the price.
+                // CashBuy uses the same comparison, so the two must stay in step.
+                if (Main.Sington().GetUserData().money >= oilPayMoney)
                 {
                     cashMask.SetActive(false); 
                 }
@@ -138,18 +138,19 @@ public class OilAddCanvas : SDKComponent
     {
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         OilAdder.GetSington().WatchADsdPlayerLife(watchAdAwardPesent);
-		// CarParkGameRule.single is used here without a null check, unlike in BuySucceeded.
-		CarParkGameRule.single.userCar.canControl = true;
+		if (CarParkGameRule.single)
+			CarParkGameRule.single.userCar.canControl = true;
         OnClose();
 		if (GoogleAnalyticsV4.instance)GoogleAnalyticsV4.instance.LogEvent("Watch Ad to add oil", "Add oil" , Application.loadedLevelName, 0);
     }
     public void CashBuy()
     {
-        if (oilPayMoney >= Main.Sington().GetUserData().money)
+        if (Main.Sington().GetUserData().money >= oilPayMoney)
         {
             Main.PayMoeny(oilPayMoney, true);
-            OilAdder.GetSington().WatchADsdPlayerLife(watchAdAwardPesent);
-            CarParkGameRule.single.userCar.canControl = true;
+            OilAdder.GetSington().WatchADsdPlayerLife(cashAdAwardPesent);
+            if (CarParkGameRule.single)
+                CarParkGameRule.single.userCar.canControl = true;
             OnClose();
         }
     }

@@ -8,7 +8,7 @@ public class SmoothFollow : MonoBehaviour
 {
 	public List<SmoothFollowData> cameraList = new List<SmoothFollowData>();
 	public SmoothFollowData nowFollowData;
-	// Followed by views that have no target of their own.
+	// Followed by views that have no target of their own; when unset, the vehicle being driven.
 	public Transform target;
 
 	// The name of the view in use, so callers can tell which view is showing.
@@ -63,6 +63,10 @@ public class SmoothFollow : MonoBehaviour
 			return;
 		}
 		Transform followed = nowFollowData.singleTarget != null ? nowFollowData.singleTarget : target;
+		if (followed == null && CarParkGameRule.single != null && CarParkGameRule.single.userCar != null)
+		{
+			followed = CarParkGameRule.single.userCar.transform;
+		}
 		if (followed == null)
 		{
 			return;

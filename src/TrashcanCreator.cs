@@ -8,6 +8,19 @@ public class TrashcanCreator : MonoBehaviour
 {
 	public List<MissionNode> missionNodes = new List<MissionNode>();
 	public MissionNode nowMissionNode;
+	// Where the level's vehicles wait: the loader, when the level has one, and the truck, which is
+	// driven first.
+	public Transform loaderStartPoint;
+	public Transform truckStartPoint;
+
+	// The vehicles are in place before the first step starts, since its navigation starts at them.
+	void Awake()
+	{
+		if (loaderStartPoint != null)
+			CarParkGameRule.single.LoadVehicleInLevel(CarType.Loader, loaderStartPoint);
+		if (truckStartPoint != null)
+			CarParkGameRule.single.LoadVehicleInLevel(CarType.GarbageTruck, truckStartPoint);
+	}
 
 	public void LevelInit()
 	{

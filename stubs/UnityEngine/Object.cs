@@ -138,7 +138,7 @@ namespace UnityEngine
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsValueType) return !t.IsGenericType;
-			if (depth > 0) return false;
+			if (depth > 0) return CustomClass(t);
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType(), 1);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0], 1);
 			return CustomClass(t);

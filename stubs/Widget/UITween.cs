@@ -76,11 +76,11 @@ namespace eeGames.Widget
             Begin(hideDelayTime + hideTime);
         }
 
+        // Snaps to where a show starts: hidden, still active, ready to play in.
         public void SetShow()
         {
             isTweening = false;
-            isShown = true;
-            gameObject.SetActive(true);
+            isShown = false;
         }
 
         public void SetHide()
@@ -90,11 +90,12 @@ namespace eeGames.Widget
             gameObject.SetActive(false);
         }
 
-        // Snaps to where a show starts: hidden, still active, ready to play in.
+        // Snaps to where a show ends: shown in place.
         public void SetTarget()
         {
             isTweening = false;
-            isShown = false;
+            isShown = true;
+            gameObject.SetActive(true);
         }
 
         void Begin(float duration)
