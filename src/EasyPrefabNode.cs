@@ -10,7 +10,6 @@ public class EasyPrefabNode : MonoBehaviour
 {
 	public string assetPath;
 	public List<EasyPrefabsStringData> exDataList = new List<EasyPrefabsStringData>();
-	public GameObject loadedAsset;
 	private bool hasLoad;
 
 	public void LoadAsset()
@@ -23,7 +22,7 @@ public class EasyPrefabNode : MonoBehaviour
 			GameObject prefab = Resources.Load(assetPath) as GameObject;
 			if (prefab != null)
 			{
-				loadedAsset = (GameObject)Instantiate(prefab);
+				GameObject loadedAsset = (GameObject)Instantiate(prefab);
 				loadedAsset.name = prefab.name;
 				loadedAsset.transform.SetParent(transform, false);
 				foreach (EasyPrefabExData data in loadedAsset.GetComponents<EasyPrefabExData>())

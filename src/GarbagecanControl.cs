@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class GarbagecanControl : MonoBehaviour
 {
-	public GarbageCanType garbageType;
 	// The bin's look for each type; only the current type's is shown.
 	public List<GameObject> typeModels = new List<GameObject>();
 	// The garbage of each type, placed in the bin; a copy of one is what the bin holds.
@@ -17,7 +16,6 @@ public class GarbagecanControl : MonoBehaviour
 
 	public void SetGarbageType(GarbageCanType type)
 	{
-		garbageType = type;
 		for (int i = 0; i < typeModels.Count; i++)
 		{
 			if (typeModels[i] != null)

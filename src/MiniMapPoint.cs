@@ -9,7 +9,6 @@ public class MiniMapPoint : MonoBehaviour
 	public enum MiniPointType
 	{
 		Player,
-		Target,
 		GarbageCan,
 		Station
 	}

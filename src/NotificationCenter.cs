@@ -45,7 +45,7 @@ public class NotificationCenter
 			return;
 		// Destroyed observers are dropped; the copy lets a handler add or remove observers.
 		list.RemoveAll (o => o == null);
-		Notification note = new Notification (sender, name, data);
+		Notification note = new Notification (sender, data);
 		foreach (Component observer in list.ToArray ())
 		{
 			if (observer != null)
@@ -56,13 +56,11 @@ public class NotificationCenter
 	public class Notification
 	{
 		public Component sender;
-		public string name;
 		public Hashtable data;
 
-		public Notification(Component aSender, string aName, Hashtable aData)
+		public Notification(Component aSender, Hashtable aData)
 		{
 			sender = aSender;
-			name = aName;
 			data = aData;
 		}
 	}

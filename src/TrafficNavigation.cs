@@ -30,7 +30,6 @@ public class TrafficNavigation : MonoBehaviour
 	[Serializable]
 	public class TargetNavigation
 	{
-		public Transform from;
 		public Transform to;
 		public MapNavigation mapNavigation = new MapNavigation();
 	}
@@ -87,7 +86,6 @@ public class TrafficNavigation : MonoBehaviour
 	public void AddNavigation(Transform from, Transform to, NavigationOption option)
 	{
 		TargetNavigation navigation = new TargetNavigation();
-		navigation.from = from;
 		navigation.to = to;
 		MiniMap map = mapNavigationPathConfigure.map;
 		if (option == NavigationOption.Map && map != null)

@@ -30,12 +30,6 @@ namespace GameDataEditor
 		{
 			_key = string.Empty;
 		}
-
-
-		public GDECarData(string key)
-		{
-			_key = key;
-		}
 		static string isunlcokKey = "isunlcok";
 		[SerializeField]
 		bool _isunlcok;
@@ -701,46 +695,5 @@ namespace GameDataEditor
 			}
 		}
 		#endregion
-		public void ResetAll()
-		{
-			// reset to default all value in data
-			GDEDataManager.ResetToDefault(_key, isunlcokKey);
-			GDEDataManager.ResetToDefault(_key, toshowKey);
-			GDEDataManager.ResetToDefault(_key, nowLevelKey);
-			GDEDataManager.ResetToDefault(_key, upDateMoneyKey);
-			GDEDataManager.ResetToDefault(_key, speedKey);
-			GDEDataManager.ResetToDefault(_key, addspeedKey);
-			GDEDataManager.ResetToDefault(_key, handleKey);
-			GDEDataManager.ResetToDefault(_key, addhandleKey);
-			GDEDataManager.ResetToDefault(_key, tankStartKey);
-			GDEDataManager.ResetToDefault(_key, addTankKey);
-			GDEDataManager.ResetToDefault(_key, unLockItemKey);
-			GDEDataManager.ResetToDefault(_key, temppaintKey);
-			GDEDataManager.ResetToDefault(_key, tempwheelKey);
-			GDEDataManager.ResetToDefault(_key, tempimageKey);
-			GDEDataManager.ResetToDefault(_key, nowpaintKey);
-			GDEDataManager.ResetToDefault(_key, nowwheelKey);
-			GDEDataManager.ResetToDefault(_key, nowimageKey);
-			GDEDataManager.ResetToDefault(_key, paint_listKey);
-			GDEDataManager.ResetToDefault(_key, wheel_listKey);
-			GDEDataManager.ResetToDefault(_key, image_listKey);
-
-			// reset to default all custom data types
-			Reset_unLockItem();
-			Reset_temppaint();
-			Reset_tempwheel();
-			Reset_tempimage();
-			Reset_nowpaint();
-			Reset_nowwheel();
-			Reset_nowimage();
-			Reset_paint_list();
-			Reset_wheel_list();
-			Reset_image_list();
-
-			// Load default savedData
-			Dictionary<string, object> dict;
-			GDEDataManager.Get(_key, out dict);
-			LoadFromDict(_key, dict);
-		}
 	}
 }

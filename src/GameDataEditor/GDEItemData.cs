@@ -13,12 +13,6 @@ namespace GameDataEditor
 		{
 			_key = string.Empty;
 		}
-
-
-		public GDEItemData(string key)
-		{
-			_key = key;
-		}
 		static string isunlcokKey = "isunlcok";
 		[SerializeField]
 		bool _isunlcok;

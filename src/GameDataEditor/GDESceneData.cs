@@ -12,12 +12,6 @@ namespace GameDataEditor
 		{
 			_key = string.Empty;
 		}
-
-
-		public GDESceneData(string key)
-		{
-			_key = key;
-		}
 		static string isunlcokKey = "isunlcok";
 		[SerializeField]
 		bool _isunlcok;
@@ -98,16 +92,5 @@ namespace GameDataEditor
 			dict.TryGetString(paykeyKey, out _paykey);
 		}
 		#endregion
-		public void ResetAll()
-		{
-			// reset to default all value in data
-			GDEDataManager.ResetToDefault(_key, isunlcokKey);
-			GDEDataManager.ResetToDefault(_key, paykeyKey);
-
-			// Load default savedData
-			Dictionary<string, object> dict;
-			GDEDataManager.Get(_key, out dict);
-			LoadFromDict(_key, dict);
-		}
 	}
 }

@@ -16,12 +16,6 @@ namespace GameDataEditor
 		{
 			_key = string.Empty;
 		}
-
-
-		public GDEUnLockItemData(string key)
-		{
-			_key = key;
-		}
 		static string coinKey = "coin";
 		[SerializeField]
 		int _coin;

@@ -3,12 +3,7 @@ namespace GameDataEditor
 	// The keys of the UnlockType records, as in GDEItemKeys (UnlockType_*); ToString() gives the key.
 	public enum GDEUnlockTypeDataKeys
 	{
-		Coin,
 		Dollar,
-		WatchAd,
-		CoinAndDollar,
-		CoinAndAd,
-		AdAndDollar,
 		Gift
 	}
 }

@@ -22,12 +22,6 @@ namespace GameDataEditor
 		{
 			_key = string.Empty;
 		}
-
-
-		public GDEUserDataData(string key)
-		{
-			_key = key;
-		}
 		static string nowcarKey = "nowcar";
 		[SerializeField]
 		string _nowcar;
@@ -388,26 +382,5 @@ namespace GameDataEditor
 			dict.TryGetFloat(ppAddTimeKey, out _ppAddTime);
 		}
 		#endregion
-		public void ResetAll()
-		{
-			// reset to default all value in data
-			GDEDataManager.ResetToDefault(_key, nowcarKey);
-			GDEDataManager.ResetToDefault(_key, nowloaderKey);
-			GDEDataManager.ResetToDefault(_key, nowlevelKey);
-			GDEDataManager.ResetToDefault(_key, moneyKey);
-			GDEDataManager.ResetToDefault(_key, forbiddenSkipLevelCountKey);
-			GDEDataManager.ResetToDefault(_key, gameOilKey);
-			GDEDataManager.ResetToDefault(_key, MaxOilKey);
-			GDEDataManager.ResetToDefault(_key, oilAddTimeKey);
-			GDEDataManager.ResetToDefault(_key, oilUseEmptyTimeKey);
-			GDEDataManager.ResetToDefault(_key, gamePPKey);
-			GDEDataManager.ResetToDefault(_key, maxPPKey);
-			GDEDataManager.ResetToDefault(_key, ppAddTimeKey);
-
-			// Load default savedData
-			Dictionary<string, object> dict;
-			GDEDataManager.Get(_key, out dict);
-			LoadFromDict(_key, dict);
-		}
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for the CN Controls touch-input asset: axes the host sets, falling back to the engine's Input.
+// Stand-in for the CN Controls touch-input asset: axes the host sets.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace CnControls
 {
@@ -10,27 +9,20 @@ namespace CnControls
 
         static CnInputManager() { Stubs.Engine.Resetting += axes.Clear; }
 
-        // Host side: what the on-screen stick or button reports for an axis until cleared.
+        // Host side: what the on-screen stick or button reports for an axis.
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-
-        public static void ClearAxis(string axisName) => axes.Remove(axisName);
 
         // While DpadInputHelper has input switched off every axis reads 0.
         public static float GetAxis(string axisName) =>
-            !DpadInputHelper.InputEnabled ? 0f : axes.TryGetValue(axisName, out float v) ? v : Input.GetAxis(axisName);
+            DpadInputHelper.InputEnabled && axes.TryGetValue(axisName, out float v) ? v : 0f;
     }
 
     public static class DpadInputHelper
     {
         public static bool InputEnabled = true;
-        public static bool ControlsVisible = true;
 
-        static DpadInputHelper() { Stubs.Engine.Resetting += () => { InputEnabled = true; ControlsVisible = true; }; }
+        static DpadInputHelper() { Stubs.Engine.Resetting += () => InputEnabled = true; }
 
-        public static void ToggleControlInput(bool enable, bool showControls)
-        {
-            InputEnabled = enable;
-            ControlsVisible = showControls;
-        }
+        public static void ToggleControlInput(bool enable, bool showControls) => InputEnabled = enable;
     }
 }

@@ -18,14 +18,14 @@ namespace DG.Tweening
 		}
 
 		// Kills every playing tween whose id or target equals targetOrId; returns how many.
-		public static int Kill(object targetOrId, bool complete = false)
+		public static int Kill(object targetOrId)
 		{
 			if (targetOrId == null) return 0;
 			int n = 0;
 			foreach (Tween t in TweenManager.Snapshot())
 			{
 				if (!t.active || !(Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId))) continue;
-				t.Kill(complete);
+				t.Kill();
 				n++;
 			}
 			return n;

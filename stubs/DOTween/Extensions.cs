@@ -70,15 +70,11 @@ namespace DG.Tweening
 
 		public static Tweener DORotate(this Transform tr, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
 		{
-			if (mode == RotateMode.FastBeyond360)
-				return Make(tr, () => tr.eulerAngles, v => tr.eulerAngles = v, endValue, duration, LerpV);
 			return Make(tr, () => tr.rotation, v => tr.rotation = v, Quaternion.Euler(endValue), duration, LerpQ);
 		}
 
-		public static Tweener DOLocalRotate(this Transform tr, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		public static Tweener DOLocalRotate(this Transform tr, Vector3 endValue, float duration)
 		{
-			if (mode == RotateMode.FastBeyond360)
-				return Make(tr, () => tr.localEulerAngles, v => tr.localEulerAngles = v, endValue, duration, LerpV);
 			return Make(tr, () => tr.localRotation, v => tr.localRotation = v, Quaternion.Euler(endValue), duration, LerpQ);
 		}
 
@@ -102,9 +98,9 @@ namespace DG.Tweening
 			return Make(mat, () => mat.color, v => mat.color = v, endValue, duration, LerpC);
 		}
 
-		public static int DOKill(this Component target, bool complete = false)
+		public static int DOKill(this Component target)
 		{
-			return DOTween.Kill(target, complete);
+			return DOTween.Kill(target);
 		}
 	}
 }

@@ -7,11 +7,11 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InOutSine, InExpo, OutExpo, OutElastic }
+	public enum Ease { Linear, OutQuad, InOutSine, InExpo, OutExpo, OutElastic }
 
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Restart, Yoyo }
 
-	public enum RotateMode { Fast, FastBeyond360 }
+	public enum RotateMode { Fast }
 
 	public abstract class Tween
 	{
@@ -67,19 +67,12 @@ namespace DG.Tweening
 			position = -1;
 		}
 
-		public void Kill(bool complete = false)
+		public void Kill()
 		{
 			if (!active) return;
-			if (complete && !completed)
-			{
-				if (loops < 0) loops = Math.Max(1, (int)((position - delay) / Math.Max(Duration, 1e-6f)) + 1);
-				Goto(delay + Duration * loops);
-			}
 			active = false;
 			TweenManager.Remove(this);
 		}
-
-		public void Complete() { Kill(true); }
 
 		// Eased fraction p (0..1) as a position within loop number loop, direction handled.
 		internal float LoopFraction(float loopPos, int loop)
@@ -95,10 +88,7 @@ namespace DG.Tweening
 			switch (e)
 			{
 				case Ease.Linear: return p;
-				case Ease.InQuad: return p * p;
-				case Ease.Unset:
 				case Ease.OutQuad: return -p * (p - 2);
-				case Ease.InOutQuad: return p < 0.5f ? 2 * p * p : -1 + (4 - 2 * p) * p;
 				case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * p) - 1);
 				case Ease.InExpo: return p <= 0 ? 0 : (float)Math.Pow(2, 10 * (p - 1));
 				case Ease.OutExpo: return p >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * p);
@@ -133,9 +123,7 @@ namespace DG.Tweening
 
 		internal override void Render(float loopPos, int loop)
 		{
-			float e = LoopFraction(loopPos, loop);
-			if (loopType == LoopType.Incremental) e += loop;
-			setter(lerp(startValue, endValue, e));
+			setter(lerp(startValue, endValue, LoopFraction(loopPos, loop)));
 		}
 	}
 
@@ -143,7 +131,6 @@ namespace DG.Tweening
 	{
 		readonly List<Tween> children = new List<Tween>();
 		readonly List<float> starts = new List<float>();
-		float lastStart;
 		int lastLoop;
 
 		internal Sequence() : base(Ease.Linear) { }
@@ -162,19 +149,14 @@ namespace DG.Tweening
 			}
 		}
 
-		public Sequence Append(Tween t) { return Insert(Duration, t); }
-
-		public Sequence Join(Tween t) { return Insert(lastStart, t); }
-
-		public Sequence Insert(float atPosition, Tween t)
+		public Sequence Append(Tween t)
 		{
 			if (t == null || t.parent != null) return this;
+			starts.Add(Duration);
 			TweenManager.Remove(t);
 			t.parent = this;
 			if (t.loops < 0) t.loops = 1;
 			children.Add(t);
-			starts.Add(atPosition);
-			lastStart = atPosition;
 			return this;
 		}
 

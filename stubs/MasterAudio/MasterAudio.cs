@@ -58,7 +58,7 @@ namespace DarkTonic.MasterAudio
 
     public class PlaylistController
     {
-        public enum PlaylistStates { NotInScene, Stopped, Playing, Paused, Crossfading }
+        public enum PlaylistStates { Stopped, Playing }
 
         public PlaylistStates PlaylistState = PlaylistStates.Stopped;
         public string PlaylistName = string.Empty;
@@ -67,17 +67,9 @@ namespace DarkTonic.MasterAudio
 
     public static class PersistentAudioSettings
     {
-        public static float MusicVolume
-        {
-            get => PlayerPrefs.GetFloat("MA_musicVolume", 1f);
-            set => PlayerPrefs.SetFloat("MA_musicVolume", value);
-        }
+        public static float MusicVolume => PlayerPrefs.GetFloat("MA_musicVolume", 1f);
 
-        public static float MixerVolume
-        {
-            get => PlayerPrefs.GetFloat("MA_mixerVolume", 1f);
-            set => PlayerPrefs.SetFloat("MA_mixerVolume", value);
-        }
+        public static float MixerVolume => PlayerPrefs.GetFloat("MA_mixerVolume", 1f);
 
         public static bool MixerMuted
         {

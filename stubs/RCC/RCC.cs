@@ -33,7 +33,7 @@ public static class RCCCreateAudioSource
         source.clip = audioClip;
         source.loop = loop;
         if (playNow) source.Play();
-        if (destroyAfterFinished) Object.Destroy(child, audioClip != null ? audioClip.length : 0f);
+        if (destroyAfterFinished) Object.Destroy(child);
         return source;
     }
 }

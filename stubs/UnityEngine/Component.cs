@@ -10,41 +10,23 @@ namespace UnityEngine
 	{
 		internal GameObject m_GameObject;
 
-		public Component() { }
-
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject?.m_Transform;
 		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 		public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(List<T> results) => m_GameObject.GetComponentsInChildren(results);
-		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 
-		public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-		public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
-		public void SendMessageUpwards(string methodName) => m_GameObject.SendMessageUpwards(methodName);
-		public void SendMessageUpwards(string methodName, object value) => m_GameObject.SendMessageUpwards(methodName, value);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => m_GameObject.SendMessageUpwards(methodName, options);
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessageUpwards(methodName, value, options);
-		public void BroadcastMessage(string methodName) => m_GameObject.BroadcastMessage(methodName);
-		public void BroadcastMessage(string methodName, object value) => m_GameObject.BroadcastMessage(methodName, value);
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.BroadcastMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 		internal bool awoken, live, started;
-
-		public Behaviour() { }
 
 		public bool enabled
 		{
@@ -56,17 +38,12 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public MonoBehaviour() { }
-
 		public static void print(object message) => Debug.Log(message);
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = methodName, due = Time.time + time, repeat = -1f });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.InvokeCall { owner = this, method = methodName, due = Time.time + time, repeat = Math.Max(repeatRate, 1e-4f) });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-		public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == (object)this);
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -82,30 +59,22 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(Coroutine routine) => routine?.Finish();
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in Engine.coroutines.ToArray())
-				if (co.owner == this && co.root == routine) co.Finish();
-		}
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
 		object waitFor;
 		int waitFrame;
 		float until;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
-		internal bool Ready(bool endOfFrame)
+		internal bool Ready()
 		{
-			if (waitFor is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame || Time.frameCount <= waitFrame) return false;
+			if (Time.frameCount <= waitFrame) return false;
 			switch (waitFor)
 			{
 				case WaitForSeconds _: return Time.time + 1e-5f >= until;

@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public float width, height;
 	}
 
 	public class Texture : Object { }
@@ -17,14 +16,11 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		// The sprite's area on its texture, in pixels; blank sprites are empty.
-		public Rect rect { get; set; }
+		public Rect rect { get; }
 	}
 
-	public class AudioClip : Object
-	{
-		// Seconds; a clip of length 0 plays until stopped.
-		public float length { get; set; }
-	}
+	// A clip plays until stopped.
+	public class AudioClip : Object { }
 
 	public class Material : Object
 	{
@@ -49,7 +45,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Loop, m_Mute;
 		[SerializeField] float m_Volume = 1f, m_MinDistance = 1f, m_MaxDistance = 500f;
 		bool playing;
-		float startedAt;
 
 		public AudioClip clip { get => m_Clip; set => m_Clip = value; }
 		public bool loop { get => m_Loop; set => m_Loop = value; }
@@ -58,14 +53,12 @@ namespace UnityEngine
 		public float minDistance { get => m_MinDistance; set => m_MinDistance = Math.Max(0f, value); }
 		public float maxDistance { get => m_MaxDistance; set => m_MaxDistance = Math.Max(m_MinDistance, value); }
 
-		// A non-looping clip with a known length stops by itself once it has played through (real time).
-		public bool isPlaying => playing && (m_Loop || m_Clip == null || m_Clip.length <= 0f || Time.unscaledTime - startedAt < m_Clip.length);
+		public bool isPlaying => playing;
 
 		public void Play()
 		{
 			if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
 			playing = true;
-			startedAt = Time.unscaledTime;
 		}
 		public void Stop() => playing = false;
 
@@ -104,7 +97,7 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point { get; set; }
+		public Vector3 point { get; }
 	}
 
 	// Made by the host, which sends collision messages as the physics would.
@@ -112,12 +105,12 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; set; }
 		public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-		public Vector3 relativeVelocity { get; set; }
+		public Vector3 relativeVelocity { get; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
+		public Vector3 point { get; }
 	}
 
 	// No colliders exist for the stand-in's physics, so a ray hits nothing.
@@ -137,9 +130,8 @@ namespace UnityEngine
 
 		int m_Mask;
 
-		public int value { get => m_Mask; set => m_Mask = value; }
+		public int value => m_Mask;
 
-		public static implicit operator int(LayerMask mask) => mask.m_Mask;
 		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
 		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
@@ -177,11 +169,9 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material m_Material;
 		Material instance;
 
-		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 		public Material sharedMaterial { get => m_Material; set => m_Material = value; }
 
 		// Reading gives this renderer its own copy of the shared material, as Unity does.
@@ -225,10 +215,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		static Screen() { Engine.Resetting += () => { width = 1280; height = 720; }; }
+		static Screen() { Engine.Resetting += () => width = 1280; }
 
 		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
 	}
 
 	public static class Handheld

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Text.Json;
 using Stubs;
 
@@ -27,52 +26,30 @@ namespace UnityEngine
 		internal static void Reset() { dt = udt = t = ut = 0f; scale = 1f; frames = 0; }
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl,
-	}
+	public enum KeyCode { Escape, C, V }
 
 	public static class Input
 	{
-		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		internal static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKey(KeyCode key) => down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 
-		internal static void NextFrame() { up = down; down = pending; pending = new HashSet<KeyCode>(); }
-		internal static void Reset() { pending.Clear(); down.Clear(); up.Clear(); axes.Clear(); }
+		internal static void NextFrame() { down = pending; pending = new HashSet<KeyCode>(); }
+		internal static void Reset() { pending.Clear(); down.Clear(); }
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Application
 	{
-		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-		public static event LogCallback logMessageReceived;
-		internal static void RaiseLog(string condition, LogType type) => logMessageReceived?.Invoke(condition, "", type);
-
 		public static bool isPlaying => true;
-		public static string persistentDataPath => Engine.PersistentDataPath;
 		public static string loadedLevelName => Engine.currentScene;
 
 		public static void LoadLevel(string name) => Engine.QueueLoad(name, false);
-		public static void LoadLevel(int index) => Engine.QueueLoad(Engine.SceneName(index), false);
 		public static AsyncOperation LoadLevelAsync(string name) => Engine.QueueLoad(name, false, true);
 		public static void LoadLevelAdditive(string name) => Engine.QueueLoad(name, true);
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Engine.QueueLoad(name, true, true);
-		public static void Quit() => Debug.Log("Application.Quit");
-		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
 	}
 
-	public class YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal bool done;
 		internal float start, duration;
@@ -80,67 +57,39 @@ namespace UnityEngine
 		public float progress => done ? 1f : duration > 0f ? Mathf.Min(0.9f, 0.9f * (Time.unscaledTime - start) / duration) : 0f;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForSecondsRealtime : YieldInstruction
+	public sealed class WaitForSecondsRealtime
 	{
 		internal readonly float seconds;
 		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public sealed class WaitForFixedUpdate { }
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class TextAsset : Object
 	{
-		readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-		internal TextAsset(byte[] bytes) { data = bytes; }
-		public string text
-		{
-			get
-			{
-				bool bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF;
-				return bom ? Encoding.UTF8.GetString(data, 3, data.Length - 3) : Encoding.UTF8.GetString(data);
-			}
-		}
-		public byte[] bytes => data;
+		internal TextAsset(string text) { this.text = text; }
+		public string text { get; }
 		public override string ToString() => text;
 	}
 
 	public static class Resources
 	{
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-
-		public static Object Load(string path, Type systemTypeInstance)
+		public static Object Load(string path)
 		{
-			Type type = systemTypeInstance ?? typeof(Object);
-			string key = path + "|" + type.FullName;
-			if (Engine.loaded.TryGetValue(key, out Object cached) && cached) return cached;
-
-			Object found = null;
-			if (type.IsAssignableFrom(typeof(TextAsset)))
-			{
-				string file = FindFile(path);
-				if (file != null) found = new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
-			}
-			if (found == null)
-			{
-				Object asset = Engine.GetAsset(path);
-				if (asset && type.IsInstanceOfType(asset)) found = asset;
-				else if (asset is GameObject g && typeof(Component).IsAssignableFrom(type)) found = g.GetComponent(type);
-			}
-			if (found == null) found = Placeholder(path, type);
-			if (found) Engine.loaded[key] = found;
+			if (Engine.loaded.TryGetValue(path, out Object cached) && cached) return cached;
+			string file = FindFile(path);
+			Object found = file != null ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) } : Engine.GetAsset(path);
+			if (!found) found = Placeholder(path);
+			Engine.loaded[path] = found;
 			return found;
 		}
 
@@ -154,23 +103,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		static Object Placeholder(string path, Type type)
+		// A blank asset: an empty GameObject named after the path, kept out of the scene.
+		static Object Placeholder(string path)
 		{
-			string last = path.Substring(path.LastIndexOf('/') + 1);
-			if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-			{
-				GameObject go;
-				Engine.building++;
-				try { go = new GameObject(last); }
-				finally { Engine.building--; }
-				if (type == typeof(Object) || type == typeof(GameObject)) return go;
-				if (type.IsAbstract) return null;
-				return go.GetComponent(type) ?? go.AddComponent(type);
-			}
-			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
-			Object o = (Object)Activator.CreateInstance(type);
-			o.name = last;
-			return o;
+			Engine.building++;
+			try { return new GameObject(path.Substring(path.LastIndexOf('/') + 1)); }
+			finally { Engine.building--; }
 		}
 	}
 
@@ -231,36 +169,31 @@ namespace UnityEngine
 		public static bool HasKey(string key) => Store.ContainsKey(key);
 		public static void DeleteKey(string key) { if (Store.Remove(key)) Write(); }
 		public static void DeleteAll() { Store.Clear(); Write(); }
-		public static void Save() => Write();
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message) => Write(LogType.Log, message);
-		public static void Log(object message, Object context) => Write(LogType.Log, message);
-		public static void LogWarning(object message) => Write(LogType.Warning, message);
-		public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-		public static void LogError(object message) => Write(LogType.Error, message);
-		public static void LogError(object message, Object context) => Write(LogType.Error, message);
+		public static void Log(object message) => Write("", message);
+		public static void Log(object message, Object context) => Write("", message);
+		public static void LogWarning(object message) => Write("Warning: ", message);
+		public static void LogError(object message) => Write("Error: ", message);
 
-		internal static void Write(LogType type, object message)
+		internal static void Write(string prefix, object message)
 		{
-			string text = message == null ? "Null" : message.ToString();
-			string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : "Error: ";
-			Console.WriteLine(prefix + text);
-			Engine.Log.Add(prefix + text);
-			Application.RaiseLog(text, type);
+			string line = prefix + (message == null ? "Null" : message.ToString());
+			Console.WriteLine(line);
+			Engine.Log.Add(line);
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+	public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int lines) { } }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
@@ -269,9 +202,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		internal readonly Type[] types;
-		public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
+		internal readonly Type type;
+		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
 	}
 }

@@ -21,7 +21,7 @@ namespace Stubs
 		sealed class Load { public string name; public bool additive; public AsyncOperation op; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<KeyValuePair<UObject, float>> pendingDestroy = new List<KeyValuePair<UObject, float>>();
+		internal static readonly List<UObject> pendingDestroy = new List<UObject>();
 		internal static readonly List<InvokeCall> invokes = new List<InvokeCall>();
 		internal static readonly List<UnityEngine.Coroutine> coroutines = new List<UnityEngine.Coroutine>();
 		internal static readonly Dictionary<string, UObject> loaded = new Dictionary<string, UObject>();
@@ -37,7 +37,6 @@ namespace Stubs
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; assets.Remove(path); }
 		public static void RegisterResource(string path, UObject obj) { assets[path] = obj; prefabs.Remove(path); }
 		public static void PressKey(KeyCode key) => Input.pending.Add(key);
-		public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
 
 		public static void Run(float seconds, float deltaTime = 1f / 60f)
 		{
@@ -59,12 +58,10 @@ namespace Stubs
 			foreach (Behaviour b in live)
 				if (b.started && b.isActiveAndEnabled) Call(b, "Update", null, false);
 			RunInvokes();
-			RunCoroutines(false);
+			RunCoroutines();
 			foreach (Behaviour b in live)
 				if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate", null, false);
-			RunCoroutines(true);
-			foreach (var d in pendingDestroy.ToArray())
-				if (Time.time + 1e-5f >= d.Value) { pendingDestroy.Remove(d); DestroyNow(d.Key, true); }
+			foreach (UObject d in pendingDestroy.ToArray()) { pendingDestroy.Remove(d); DestroyNow(d, true); }
 			var loads = pendingLoads.FindAll(l => Time.unscaledTime + 1e-5f >= l.op.start + l.op.duration);
 			pendingLoads.RemoveAll(loads.Contains);
 			foreach (Load l in loads) DoLoad(l);
@@ -83,13 +80,13 @@ namespace Stubs
 			}
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (UnityEngine.Coroutine co in coroutines.ToArray())
 			{
 				if (co.done) continue;
 				if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.Finish(); continue; }
-				if (co.Ready(endOfFrame)) co.Step();
+				if (co.Ready()) co.Step();
 			}
 		}
 
@@ -106,7 +103,6 @@ namespace Stubs
 			if (i < 0 && !string.IsNullOrEmpty(name)) { sceneNames.Add(name); i = sceneNames.Count - 1; }
 			return i;
 		}
-		internal static string SceneName(int index) => index >= 0 && index < sceneNames.Count ? sceneNames[index] : "";
 
 		// An async load takes AsyncLoadTime seconds of real time, its progress rising meanwhile.
 		public const float AsyncLoadTime = 0.5f;
@@ -281,7 +277,7 @@ namespace Stubs
 			return true;
 		}
 
-		internal static void Report(Exception e) => Debug.Write(LogType.Exception, e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+		internal static void Report(Exception e) => Debug.Write("Error: ", e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 
 		public static void Reset()
 		{

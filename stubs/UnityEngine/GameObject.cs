@@ -25,10 +25,6 @@ namespace UnityEngine
 			Attach(m_Transform);
 			Engine.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform => m_Transform;
 		public GameObject gameObject => this;
@@ -78,8 +74,7 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in req.types)
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (req.type != null && GetComponent(req.type) == null) AddComponent(req.type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			if (c is Behaviour b) Engine.UpdateState(b);
@@ -106,67 +101,20 @@ namespace UnityEngine
 			foreach (Transform c in t.children.ToArray()) Collect(c, includeInactive, into);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (t.m_GameObject.activeInHierarchy)
-				{
-					T found = t.m_GameObject.GetComponent<T>();
-					if (found != null && !(found is Object o && !o)) return found;
-				}
-			return default(T);
-		}
-
 		public bool CompareTag(string tag) => this.tag == tag;
 
-		public static GameObject Find(string name)
-		{
-			if (string.IsNullOrEmpty(name)) return null;
-			string path = name.TrimStart('/');
-			bool rooted = name.StartsWith("/"), hasPath = path.Contains('/');
-			foreach (GameObject g in Engine.objects.ToArray())
-			{
-				if (!g.InScene || !g.activeInHierarchy) continue;
-				if (!hasPath) { if (g.name == path && (!rooted || g.m_Transform.m_Parent == null)) return g; continue; }
-				int cut = path.IndexOf('/');
-				if (g.m_Transform.m_Parent != null || g.name != path.Substring(0, cut)) continue;
-				Transform t = g.m_Transform.Find(path.Substring(cut + 1));
-				if (t != null && t.m_GameObject.activeInHierarchy) return t.m_GameObject;
-			}
-			if (!hasPath || rooted) return null;
-			foreach (GameObject g in Engine.objects.ToArray())
-			{
-				if (!g.InScene || !g.activeInHierarchy) continue;
-				Transform t = g.m_Transform.Find(path);
-				if (t != null && t.m_GameObject.activeInHierarchy) return t.m_GameObject;
-			}
-			return null;
-		}
+		// The first active object in the scene with that name.
+		public static GameObject Find(string name) => Engine.objects.Find(g => g.InScene && g.activeInHierarchy && g.name == name);
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value, SendMessageOptions options) => Deliver(new[] { this }, methodName, value, options);
 
-		public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			var chain = new List<GameObject>();
 			for (Transform t = m_Transform; t != null; t = t.m_Parent) chain.Add(t.m_GameObject);
 			Deliver(chain, methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object value) => BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			var all = new List<GameObject>();
-			void Walk(Transform t) { if (!t.m_GameObject.activeInHierarchy) return; all.Add(t.m_GameObject); foreach (Transform c in t.children.ToArray()) Walk(c); }
-			Walk(m_Transform);
-			Deliver(all, methodName, value, options);
 		}
 
 		void Deliver(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)

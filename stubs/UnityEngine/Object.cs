@@ -15,8 +15,6 @@ namespace UnityEngine
 		string m_Name = "";
 		internal bool destroyed;
 
-		public Object() { }
-
 		public string name
 		{
 			get { Component c = this as Component; return c != null && (object)c.m_GameObject != null ? c.m_GameObject.name : m_Name; }
@@ -37,19 +35,14 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => Alive(o);
 
-		public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
+		public static Object Instantiate(Object original) => Clone(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-		public static void Destroy(Object obj) => Destroy(obj, 0f);
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
-			if (Alive(obj)) Engine.pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			if (Alive(obj)) Engine.pendingDestroy.Add(obj);
 		}
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj, true);
 
@@ -59,12 +52,10 @@ namespace UnityEngine
 			if (Alive(g)) g.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindAll(typeof(T)).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
-		public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
 
-		static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -81,14 +72,8 @@ namespace UnityEngine
 			foreach (var pair in map)
 				if (pair.Key is Component sc) CopyFields(sc, (Component)pair.Value, map);
 			root.name = src.name + "(Clone)";
-			Transform rt = root.transform;
-			if (parent != null && !worldSpace && !position.HasValue) rt.SetParent(parent, false);
-			else
-			{
-				rt.localPosition = position ?? src.transform.position;
-				rt.localRotation = rotation ?? src.transform.rotation;
-				if (parent != null) rt.SetParent(parent, true);
-			}
+			root.transform.localPosition = position ?? src.transform.position;
+			root.transform.localRotation = rotation ?? src.transform.rotation;
 			foreach (GameObject g in made) g.silent = false;
 			Engine.Refresh(root);
 			return map[original];

@@ -1,11 +1,5 @@
-// Stand-in for the Unity engine: the UnityEngine.Serialization attributes.
-using System;
-
+// Stand-in for the Unity engine: the UnityEngine.Serialization namespace, which the game imports without using anything from it.
 namespace UnityEngine.Serialization
 {
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public sealed class FormerlySerializedAsAttribute : Attribute
-	{
-		public FormerlySerializedAsAttribute(string oldName) { }
-	}
+	internal static class Marker { }
 }

@@ -1,19 +1,16 @@
 // Stand-in for the Unity engine: Transform and RectTransform (hierarchy and spatial maths).
-using System.Collections;
 using System.Collections.Generic;
 using Stubs;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[SerializeField] Vector3 m_LocalPosition;
 		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
 		[SerializeField] Vector3 m_LocalScale = Vector3.one;
 		internal Transform m_Parent;
 		internal readonly List<Transform> children = new List<Transform>();
-
-		public Transform() { }
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
@@ -35,7 +32,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
@@ -112,41 +108,18 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public Vector3 TransformVector(Vector3 v)
-		{
-			Vector3 r = m_LocalRotation * Vector3.Scale(m_LocalScale, v);
-			return m_Parent == null ? r : m_Parent.TransformVector(r);
-		}
-		public Vector3 InverseTransformVector(Vector3 v)
-		{
-			Vector3 r = Quaternion.Inverse(m_LocalRotation) * (m_Parent == null ? v : m_Parent.InverseTransformVector(v));
-			return new Vector3(Div(r.x, m_LocalScale.x), Div(r.y, m_LocalScale.y), Div(r.z, m_LocalScale.z));
-		}
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
+			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 
-		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+		public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+		public void Rotate(Vector3 eulers, Space relativeTo) => Rotate(eulers);
+		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-		public void Translate(Vector3 translation, Space relativeTo) =>
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+		public void Translate(float x, float y, float z) => position += TransformDirection(new Vector3(x, y, z));
 	}
 
 	public sealed class RectTransform : Transform

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine: the UI components (plain state holders; no layout or drawing).
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	[RequireComponent(typeof(RectTransform))]
-	public abstract class Graphic : UIBehaviour
+	public abstract class Graphic : MonoBehaviour
 	{
 		[SerializeField] Color m_Color = Color.white;
 
@@ -14,9 +13,7 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform => transform as RectTransform;
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1f;
@@ -31,43 +28,35 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] string m_Text = "";
 
 		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
-	public class Button : UIBehaviour, IPointerClickHandler
+	public class Button : MonoBehaviour
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		[SerializeField] bool m_Interactable = true;
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-		// A click from the host's pointer reaches the listeners only on a live, interactable button.
-		public void OnPointerClick(PointerEventData eventData)
-		{
-			if (isActiveAndEnabled && m_Interactable) m_OnClick.Invoke();
-		}
 	}
 
-	public class Slider : UIBehaviour
+	public class Slider : MonoBehaviour
 	{
-		[SerializeField] float m_MinValue = 0f, m_MaxValue = 1f, m_Value = 0f;
+		[SerializeField] float m_Value = 0f;
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
+		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 
-	public class ScrollRect : UIBehaviour { }
+	public class ScrollRect : MonoBehaviour { }
 
 	[RequireComponent(typeof(RectTransform))]
-	public class Mask : UIBehaviour { }
+	public class Mask : MonoBehaviour { }
 }
 
 namespace UnityEngine

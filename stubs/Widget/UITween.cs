@@ -13,7 +13,6 @@ namespace eeGames.Widget
 
         static UITween() { Stubs.Engine.Resetting += registry.Clear; }
 
-        public string tweenName;
         public float showTime = 0.5f;
         public float hideTime = 0.5f;
         public float showDelayTime;
@@ -23,15 +22,13 @@ namespace eeGames.Widget
         float remaining;
         public bool isTweening { get; private set; }
 
-        string Key => string.IsNullOrEmpty(tweenName) ? name : tweenName;
+        void Awake() => registry[name] = this;
 
-        void Awake() => registry[Key] = this;
-
-        void OnEnable() => registry[Key] = this;
+        void OnEnable() => registry[name] = this;
 
         void OnDestroy()
         {
-            if (registry.TryGetValue(Key, out var t) && t == this) registry.Remove(Key);
+            if (registry.TryGetValue(name, out var t) && t == this) registry.Remove(name);
         }
 
         static UITween Find(string key)

@@ -31,7 +31,7 @@ namespace eeGames.Widget
         readonly List<GameObject> stack = new List<GameObject>();
 
         // The open widgets, bottom first (widgets destroyed elsewhere, e.g. by a scene load, drop out).
-        public List<GameObject> Stack
+        List<GameObject> Stack
         {
             get
             {
