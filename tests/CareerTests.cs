@@ -29,7 +29,7 @@ public class CareerTests : GameTest
 		Engine.RegisterPrefab("Level/CareerLevel", level ?? CareerLevel);
 		Engine.RegisterPrefab("GuideTip", () =>
 		{
-			TipShow tip = InGameScene.Bind(new GameObject("GuideTip").AddComponent<TipShow>(), "imgTestTarget");
+			TipShow tip = Bind(new GameObject("GuideTip").AddComponent<TipShow>(), "imgTestTarget");
 			return tip.gameObject;
 		});
 		game = Load(ModeInfo.ModeType.Career, g =>
@@ -74,7 +74,7 @@ public class CareerTests : GameTest
 			CareerClearGarbage clear = Point<CareerClearGarbage>("Station" + i, m.transform, new Vector3(i == 0 ? 100 : -300, 0, 0));
 			clear.passTransform = Child("Pass", clear.transform).transform;
 			clear.passTransform.localPosition = new Vector3(0, 0, -10);
-			GarbageStationManager station = InGameScene.Bind(Child("Lift", clear.transform).AddComponent<GarbageStationManager>());
+			GarbageStationManager station = Bind(Child("Lift", clear.transform).AddComponent<GarbageStationManager>());
 			station.liftTime = 1;
 			CarStationOpenDoor door = Child("Door", clear.transform).AddComponent<CarStationOpenDoor>();
 			door.triggerLayer = 1;
@@ -102,7 +102,7 @@ public class CareerTests : GameTest
 		GameObject go = Child(name, parent);
 		go.transform.position = at;
 		T point = go.AddComponent<T>();
-		ParkArea area = InGameScene.Bind(Child("ParkArea", go.transform).AddComponent<ParkArea>(), "bar", "parkinfo", "trashmasterTarget");
+		ParkArea area = Bind(Child("ParkArea", go.transform).AddComponent<ParkArea>(), "bar", "parkinfo", "trashmasterTarget");
 		area.Sides = Enumerable.Range(0, 4).Select(i => Child("Side" + i, area.transform).AddComponent<ParkTriger>()).ToArray();
 		typeof(T).GetField("parkArea").SetValue(point, area);
 		typeof(T).GetField("endPosition1").SetValue(point, Child("End", go.transform));
@@ -183,14 +183,14 @@ public class CareerTests : GameTest
 		m.tianMainUI = new List<Image>();
 		m.points = new List<MiniMapPoint>();
 		m.centeroffset = new Vector2(10, 20);
-		return InGameScene.Bind(m, "careermanager");
+		return Bind(m, "careermanager");
 	}
 
 	static Image Icon(string name, Transform panel)
 	{
 		GameObject icon = Child(name, Child(name + "s", panel).transform);
 		icon.AddComponent<Button>();
-		InGameScene.Bind(icon.AddComponent<SekectMapPoint>(), "garbageCanTransform");
+		Bind(icon.AddComponent<SekectMapPoint>(), "garbageCanTransform");
 		return icon.AddComponent<Image>();
 	}
 

@@ -20,15 +20,15 @@ public abstract class GameTest
 
 	/// <summary>
 	/// Lays out a component's scene bindings: every unset inspector field of a UnityEngine.Object
-	/// type gets a fresh object of that type, as the scene would bind it.
+	/// type gets a fresh object of that type, as the scene would bind it; the named fields stay unset.
 	/// </summary>
-	protected static T Bind<T>(T component) where T : Component
+	public static T Bind<T>(T component, params string[] unset) where T : Component
 	{
 		for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
 				bool inspector = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
-				if (!inspector || field.IsDefined(typeof(NonSerializedAttribute), false) || !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
+				if (!inspector || Array.IndexOf(unset, field.Name) >= 0 || field.IsDefined(typeof(NonSerializedAttribute), false) || !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)
 					|| field.FieldType.IsAbstract || (UnityEngine.Object)field.GetValue(component) != null)
 					continue;
 				field.SetValue(component, Fresh(field.FieldType, field.Name, component.transform));

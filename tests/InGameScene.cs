@@ -5,6 +5,7 @@ using Stubs;
 using UnityEngine;
 using UnityEngine.UI;
 using eeGames.Widget;
+using static GameTest;
 
 /// <summary>What the "ingame" scene and the level it loads hold, for the tests to reach.</summary>
 public class InGame
@@ -270,33 +271,5 @@ public static class InGameScene
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent, false);
 		return go;
-	}
-
-	/// <summary>
-	/// Lays out a component's scene bindings as GameTest.Bind does (each unset inspector field of a
-	/// UnityEngine.Object type gets a fresh object), leaving the named fields unset.
-	/// </summary>
-	public static T Bind<T>(T component, params string[] unset) where T : Component
-	{
-		for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				bool inspector = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
-				if (!inspector || Array.IndexOf(unset, field.Name) >= 0 || field.IsDefined(typeof(NonSerializedAttribute), false)
-					|| !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType) || field.FieldType.IsAbstract
-					|| (UnityEngine.Object)field.GetValue(component) != null)
-					continue;
-				UnityEngine.Object fresh;
-				if (field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType))
-				{
-					GameObject go = Child(field.Name, component.transform);
-					fresh = field.FieldType == typeof(GameObject) ? go : field.FieldType == typeof(Transform) ? (UnityEngine.Object)go.transform
-						: go.GetComponent(field.FieldType) ?? go.AddComponent(field.FieldType);
-				}
-				else
-					fresh = (UnityEngine.Object)Activator.CreateInstance(field.FieldType);
-				field.SetValue(component, fresh);
-			}
-		return component;
 	}
 }
