@@ -56,6 +56,8 @@ public class CareerUIManaget : MonoBehaviour {
     public UnityEngine.GameObject trafficGroupCopied;
     UnityEngine.GameObject trafficGroupCopy;
     void Start() {
+        // The ad button calls back here when its ad finishes, as the other reward screens set theirs.
+        wtachAdToTargetPoint.GetComponent<RewardWatchAdButton>().finishWatchAdAction = VehicleToPoint;
     }
 
     //仅在事业模式更新和开启

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A level button: its number, and either the lock or the stars earned.
+/// A level button: its number, and either the lock or the stars earned. A click on an unlocked
+/// level starts it.
 /// </summary>
 public class LevelIcon : MonoBehaviour {
 
@@ -12,6 +13,19 @@ public class LevelIcon : MonoBehaviour {
 	public Text levelText;
 	public GameObject lockObj;
 	public GameObject[] stars = new GameObject[0];
+
+	void Start()
+	{
+		GetComponent<Button>().onClick.AddListener(OnClick);
+	}
+
+	void OnClick()
+	{
+		if (!Main.Sington().GetNowLevelData(level).isunlcok)
+			return;
+		Main.Sington().GetUserData().nowlevel = level;
+		Loading.LoadGameLevel();
+	}
 
 	public void SetLock()
 	{

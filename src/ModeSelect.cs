@@ -14,6 +14,8 @@ public class ModeSelect : SDKComponent
     }
 
     public bool isHide = true;
+    public string freeUnlockKey;
+    public string careerUnlockKey;
     public UnityEngine.Events.UnityAction unlockAction;
     public GameObject levelButton;
     public GameObject freeRunButton;

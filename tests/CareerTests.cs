@@ -175,7 +175,7 @@ public class CareerTests : GameTest
 		m.tianMaiUIEX = Icon("LandfillIcon", panel.transform);
 		m.wtachAdToTargetPoint = Child("WatchAdToPoint", panel.transform);
 		m.wtachAdToTargetPoint.AddComponent<Button>();
-		m.wtachAdToTargetPoint.AddComponent<RewardWatchAdButton>().finishWatchAdAction = m.VehicleToPoint;
+		m.wtachAdToTargetPoint.AddComponent<RewardWatchAdButton>();
 		m.stationButton = new[] { Child("StationButton0", panel.transform), Child("StationButton1", panel.transform) };
 		m.tianMianButton = new[] { Child("LandfillButton0", panel.transform) };
 		m.garageCanUI = new List<Image>();
@@ -421,6 +421,7 @@ public class CareerTests : GameTest
 	{
 		map.gameObject.SetActive(true);
 		map.SetTimePause();
+		Engine.Frame();
 	}
 
 	static Vector2 OnMap(Component c) => new Vector2(c.transform.position.x + 10, c.transform.position.z + 20);

@@ -41,6 +41,7 @@ public class MenuTests : GameTest
 		for (int i = 0; i < count; i++)
 		{
 			LevelIcon icon = Bind(new GameObject("Level" + i).AddComponent<LevelIcon>());
+			icon.gameObject.AddComponent<Button>();
 			icon.stars = new[] { new GameObject("Star1"), new GameObject("Star2"), new GameObject("Star3") };
 			icon.transform.SetParent(select.transform, false);
 			select.levelButtons.Add(icon.gameObject);
@@ -112,8 +113,9 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void LevelSelectShowsStarsAndSellsEveryLevel()
+	public void LevelSelectShowsStarsSellsEveryLevelAndStartsTheClickedOne()
 	{
+		LayOutLoadingScreen();
 		Main main = Main.Sington();
 		main.GetNowLevelData(1).nowStars = 2;
 		LevelSelect select = LayOutLevelSelect(3);
@@ -125,6 +127,9 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { true, true, false }, first.stars.Select(s => s.activeSelf));
 		Assert.True(second.lockObj.activeSelf);
 
+		second.GetComponent<Button>().onClick.Invoke();
+		Engine.Run(4);
+		Assert.Empty(Engine.LoadedScenes);
 		panel.UnlockAllLevelClicked();
 		Assert.False(main.GetNowLevelData(2).isunlcok);
 		Assert.True(second.lockObj.activeSelf);
@@ -134,6 +139,10 @@ public class MenuTests : GameTest
 		Assert.False(second.lockObj.activeSelf);
 		Assert.Equal("2", second.levelText.text);
 		Assert.False(panel.allLevelButton.activeSelf);
+		second.GetComponent<Button>().onClick.Invoke();
+		Assert.True(RunUntil(() => Application.loadedLevelName == "ingame"));
+		Assert.Equal(new[] { "Loading", "ingame" }, Engine.LoadedScenes);
+		Assert.Equal(2, main.GetUserData().nowlevel);
 		Engine.Reset();
 		Assert.True(Main.Sington().GetNowLevelData(40).isunlcok);
 		NoErrors();
