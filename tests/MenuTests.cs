@@ -143,6 +143,7 @@ public class MenuTests : GameTest
 		Assert.True(RunUntil(() => Application.loadedLevelName == "ingame"));
 		Assert.Equal(new[] { "Loading", "ingame" }, Engine.LoadedScenes);
 		Assert.Equal(2, main.GetUserData().nowlevel);
+		NoErrors();
 		Engine.Reset();
 		Assert.True(Main.Sington().GetNowLevelData(40).isunlcok);
 		NoErrors();
