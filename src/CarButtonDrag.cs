@@ -131,9 +131,8 @@ public class CarButtonDrag : PageSelect
 			nowPage = -Mathf.RoundToInt((vec.x)/(pageDistance));
 		}
 		if (moveY) {
-			// The vertical offset is shifted by half a page before rounding. With pageDistance
-			// 1280, an offset of -640 maps to page 0 and -1920 to page 1.
-			nowPage = -Mathf.RoundToInt((vec.y + pageDistance*0.5f)/(pageDistance));
+			// Nearest page by offset, as for x: page n rests at an offset of -n*pageDistance.
+			nowPage = -Mathf.RoundToInt((vec.y)/(pageDistance));
 		}
 
 		if (nowPage < 0) {

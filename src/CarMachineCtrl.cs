@@ -222,8 +222,10 @@ public class CarMachineCtrl : MonoBehaviour
                 backwardAudio.Play();
             }
 
-            // backRunLight is used here without a null check, though Start guards it.
-            backRunLight.SetActive(true);
+            if (backRunLight != null)
+            {
+                backRunLight.SetActive(true);
+            }
         }
         else
         {
@@ -235,7 +237,10 @@ public class CarMachineCtrl : MonoBehaviour
                 	backwardAudio.Stop();
 				}
             }
-            backRunLight.SetActive(false);
+            if (backRunLight != null)
+            {
+                backRunLight.SetActive(false);
+            }
         }
 
 
@@ -286,7 +291,7 @@ public class CarMachineCtrl : MonoBehaviour
 
         // Re-arms the brake sound once speed along z exceeds 2, so one stop does not repeat the
         // sound.
-        if (Mathf.Abs(transform.TransformDirection(GetComponent<Rigidbody>().velocity).z) > 2)
+        if (Mathf.Abs(transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity).z) > 2)
         {
             canBreak = true;
         }

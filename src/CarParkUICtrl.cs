@@ -284,9 +284,8 @@ public class CarParkUICtrl : MonoBehaviour {
 
         starBonueD2.text = string.Empty + starB * 15;
         timeBonusD2.text = string.Empty + timeB;
-        // The whole sum is multiplied by 15, time bonus included, e.g. (300 + 120) × 15 = 6300,
-        // while the time row itself stays 120.
-        totalBonusD2.text = string.Empty + (starB + timeB) * 15;
+        // The total is the sum of the rows shown, e.g. 300 × 15 + 120 = 4620.
+        totalBonusD2.text = string.Empty + (starB * 15 + timeB);
         starInfoD2.text = "x" + starsinfoB;
         timeInfoD2.text = "x" + timeinfoB;
         starInfoPriceD2.text = "x" + starsinfoBPrice*15;
@@ -397,7 +396,7 @@ public class CarParkUICtrl : MonoBehaviour {
             DOVirtual.DelayedCall(delayTime, delegate ()
             {
                 skipButton.gameObject.SetActive(showFlag);
-            }, fail).SetId("SkipButton");
+            }, false).SetId("SkipButton");
         } else {
             skipButton.gameObject.SetActive(showFlag);
         }

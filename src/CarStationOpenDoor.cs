@@ -18,9 +18,8 @@ public class CarStationOpenDoor : MonoBehaviour
     }
     private void OnTriggerEnter(Collider coll)
     {
-        // Requires the mask to equal exactly this collider's single layer; a mask with several
-        // layers never matches.
-        if (triggerLayer.value == LayerMask.GetMask(LayerMask.LayerToName(coll.gameObject.layer)))
+        // Opens for a collider on any layer in the mask.
+        if ((triggerLayer.value & (1 << coll.gameObject.layer)) != 0)
         {
             // Opens once only; nothing shown here resets isOpen, so later entries do not replay
             // the animation.

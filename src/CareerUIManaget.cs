@@ -147,11 +147,11 @@ public class CareerUIManaget : MonoBehaviour {
                     stationGroup.SetActive(true);
 
                     // When the map is reopened and a station button is still active, the warp
-                    // target comes back from the last selected index.
+                    // target comes back from that button's index.
                     for (int i = 0; i < stationButton.Length; i++) {
                         if (stationButton[i].activeInHierarchy) {
                             wtachAdToTargetPoint.SetActive(true);
-                            selectToTarget = garageStationUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerClearGarbage>().passTransform;
+                            selectToTarget = garageStationUI[i].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerClearGarbage>().passTransform;
                         }
                     }
                 }
@@ -177,7 +177,7 @@ public class CareerUIManaget : MonoBehaviour {
                 for (int i = 0; i < tianMianButton.Length; i++) {
                     if (tianMianButton[i].activeInHierarchy) {
                         wtachAdToTargetPoint.SetActive(true);
-                        selectToTarget = tianMainUI[buttonSlectedIndex].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerLoaderClearGarbage>().passTransform;
+                        selectToTarget = tianMainUI[i].GetComponent<SekectMapPoint>().garbageCanTransform.GetComponent<CareerLoaderClearGarbage>().passTransform;
                     }
                 }
             }

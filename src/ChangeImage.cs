@@ -29,7 +29,7 @@ public class ChangeImage : MonoBehaviour
     static Dictionary<string, List<ChangeImage>> allChangeImage = new Dictionary<string, List<ChangeImage>>();
 
     /// <summary>
-    /// Registration is static and never removed, so destroyed instances stay in their group list.
+    /// Registration is static; an instance leaves its group list when it is destroyed.
     /// </summary>
     public static void AddChangeImage(string typename, ChangeImage changeImage)
     {
@@ -73,14 +73,19 @@ public class ChangeImage : MonoBehaviour
     {
 
         _image = GetComponent<Image>();
-        // The added Image is not stored, so _image stays null and sprite swaps are skipped.
         if (!_image)
-            gameObject.AddComponent<Image>();
+            _image = gameObject.AddComponent<Image>();
         button = GetComponent<Button>();
         if (!button)
             gameObject.AddComponent<Button>();
         if (!UiAnimation)
             UiAnimation = GetComponent<UITween>();
+    }
+
+    void OnDestroy()
+    {
+        if (TypeName != string.Empty)
+            allChangeImage[TypeName].Remove(this);
     }
 
     public void AddToGroupChangeImage()

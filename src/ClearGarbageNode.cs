@@ -85,7 +85,7 @@ public class ClearGarbageNode : MissionNode {
             // relative to the moving lift.
             tempCar.transform.SetParent(null);
             CarParkGameRule.single.ChangeToOtherViewCamera(backCameraString);
-            DOTween.Kill(CarParkGameRule.single.userCar);
+            DOTween.Kill(CarParkGameRule.single.userCar.transform);
             CarParkGameRule.single.userCar.gameObject.GetComponent<Rigidbody>().isKinematic = true;
             CarParkGameRule.single.userCar.GetComponent<WheelsControl>().enabled = true;
             // The "TruckMove" id lets the skip action kill this reverse tween, and with it its
@@ -124,7 +124,7 @@ public class ClearGarbageNode : MissionNode {
             CarParkGameRule.single.garbageAnimationControl.Skip();
             // Kills the reverse move, any pending "complete" delay and tweens on the car, so
             // nothing left from the normal path runs after the skip.
-            DOTween.Kill(CarParkGameRule.single.userCar);
+            DOTween.Kill(CarParkGameRule.single.userCar.transform);
             DOTween.Kill("TruckMove");
             DOTween.Kill("complete");
             CarParkGameRule.single.userCar.canControl = true;
@@ -156,7 +156,7 @@ public class ClearGarbageNode : MissionNode {
             CarParkGameRule.single.garbageAnimationControl.enterGarbageStation.closeGameobject.SetActive(false);
             CarParkGameRule.single.ChangeToOtherViewCamera(forwardCameraString);
             CarParkGameRule.single.uiCtrl.ShowBlackMask(forwardTime, () => {
-                DOTween.Kill(CarParkGameRule.single.userCar);
+                DOTween.Kill(CarParkGameRule.single.userCar.transform);
                 CarParkGameRule.single.userCar.canControl = true;
                 CarParkGameRule.single.userCar.gameObject.GetComponent<Rigidbody>().isKinematic = false;
                 if (CarParkGameRule.single.garbageTruck.GetComponent<GarbageAnimationControl>().enterGarbageStation != null) {

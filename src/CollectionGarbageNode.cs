@@ -70,7 +70,7 @@ public class CollectionGarbageNode : MissionNode {
         // Set before the collect animation begins so that it is in place for the callback when the
         // animation ends.
         CarParkGameRule.single.garbageAnimationControl.endAnimation = () => {
-            DOTween.Kill(CarParkGameRule.single.userCar);
+            DOTween.Kill(CarParkGameRule.single.userCar.transform);
             CarParkGameRule.single.userCar.canControl = true;
             CarParkGameRule.single.userCar.gameObject.GetComponent<Rigidbody>().isKinematic = false;
             CarParkGameRule.single.ChangeToCurrentControlCamera();

@@ -30,18 +30,18 @@ public class FlyingMoney : MonoBehaviour
     {
         if (targetText)
         {
-            // Each call replaces _targetObj, so a call before the previous one finishes leaves the
-            // earlier copy without a later step.
+            // Each call makes its own copy, which every later step is handed, so flights may overlap.
             _targetObj=(Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            Transform copy = _targetObj;
             _targetObj.gameObject.SetActive(true);
             _targetObj.parent = targetText.parent;
             _targetObj.localScale = Vector3.one;
             // SetUpdate(true) runs the tween on unscaled time so it plays while paused.
             _targetObj.DOMoveY(_targetObj.position.y + moveUpDistance, animTime*moveUpTimePecent
-                ).SetUpdate(true).OnComplete(Anim2);
+                ).SetUpdate(true).OnComplete(() => Anim2(copy));
         }
     }
-    public void Anim2()
+    public void Anim2(Transform copy)
     {
         float setTime = animTime * (1 - moveUpTimePecent - disappearTimepesent);
 
@@ -50,36 +50,36 @@ public class FlyingMoney : MonoBehaviour
         if (FindObjectOfType<FinalPosition>() != null )
         {
             finalTran = FindObjectOfType<FinalPosition>().transform;
-            _targetObj.SetParent(finalTran);
-            _targetObj.DOMove(finalTran.position, setTime
+            copy.SetParent(finalTran);
+            copy.DOMove(finalTran.position, setTime
             ).SetUpdate(true)
-            .OnComplete(Anim3)
+            .OnComplete(() => Anim3(copy))
             .SetEase(loopType);
         }
         else
         {
-            Anim3();
+            Anim3(copy);
         }
     }
-    public void Anim3()
+    public void Anim3(Transform copy)
     {
-        if (_targetObj.GetComponent<CanvasGroup>())
+        if (copy.GetComponent<CanvasGroup>())
         {
-            _targetObj.GetComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
+            copy.GetComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {
-                        Destroy(_targetObj.gameObject);
+                        Destroy(copy.gameObject);
                     }
                     );
         }
         else
         {
-            _targetObj.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
+            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {
-                        Destroy(_targetObj.gameObject);
+                        Destroy(copy.gameObject);
                     }
                     );
         }

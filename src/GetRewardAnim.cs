@@ -31,14 +31,15 @@ public class GetRewardAnim : MonoBehaviour
         if (targetText)
         {
             _targetObj = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            Transform copy = _targetObj;
             _targetObj.gameObject.SetActive(true);
             _targetObj.parent = targetText.parent;
             _targetObj.localScale = Vector3.one;
             _targetObj.DOMoveY(_targetObj.position.y + moveUpDistance, animTime * moveUpTimePecent
-                ).SetUpdate(true).OnComplete(Anim2);
+                ).SetUpdate(true).OnComplete(() => Anim2(copy));
         }
     }
-    public void Anim2()
+    public void Anim2(Transform copy)
     {
         float setTime = animTime * (1 - moveUpTimePecent - disappearTimepesent);
 
@@ -49,38 +50,38 @@ public class GetRewardAnim : MonoBehaviour
             finalTran = FindObjectOfType<FinalPosition>().transform;
             Debug.Log("//////finalPosition:" + finalTran.name);
             // Re-parented to the marker before moving so it ends up under that marker's hierarchy.
-            _targetObj.SetParent(finalTran);
+            copy.SetParent(finalTran);
 
-            _targetObj.DOMove(finalTran.position, setTime
+            copy.DOMove(finalTran.position, setTime
             ).SetUpdate(true)
-            .OnComplete(Anim3)
+            .OnComplete(() => Anim3(copy))
             .SetEase(loopType);
         }
         else
         {
-            Anim3();
+            Anim3(copy);
         }
     }
-    public void Anim3()
+    public void Anim3(Transform copy)
     {
-        if (_targetObj.GetComponent<CanvasGroup>())
+        if (copy.GetComponent<CanvasGroup>())
         {
-            _targetObj.GetComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
+            copy.GetComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {
-                        Destroy(_targetObj.gameObject);
+                        Destroy(copy.gameObject);
                     }
                     );
         }
         else
         {
             // Adds a CanvasGroup when missing so the fade works on any UI object.
-            _targetObj.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
+            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {
-                        Destroy(_targetObj.gameObject);
+                        Destroy(copy.gameObject);
                     }
                     );
         }

@@ -13,14 +13,14 @@ public class GoUpTriger : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// V boards and C leaves, each after a one second fade that calls the named method by
-		// message.
-		if(Input.GetKeyDown (KeyCode.V))
+		// While someone is inside the trigger, V boards and C leaves, each after a one second fade
+		// that calls the named method by message.
+		if(havePeople && Input.GetKeyDown (KeyCode.V))
 		{
 			FadeEffect.DoFade(1.0f, gameObject, "DoRide");
 			MasterAudio.PlaySound("Ride");
 		}
-		if(Input.GetKeyDown (KeyCode.C))
+		if(havePeople && Input.GetKeyDown (KeyCode.C))
 		{
 			FadeEffect.DoFade(1.0f, gameObject, "DoUnRide");
 			MasterAudio.PlaySound("Ride");

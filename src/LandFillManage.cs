@@ -78,6 +78,11 @@ public class LandFillManage : MonoBehaviour
 
     private bool isClose = false;
 
+    /// <summary>
+    /// Whether a work cycle is running; it ends after the step that finds isWorking cleared.
+    /// </summary>
+    private bool isCycling = false;
+
     // Use this for initialization
     void Start()
     {
@@ -317,16 +322,29 @@ public class LandFillManage : MonoBehaviour
         {
             CarParkGameRule.single.garbageAnimationControl.enterLandFill = null;
             // Clearing isWorking does not stop the running step; the loop just ends after the
-            // current pass.
+            // current pass, unless the truck comes back before then.
             isWorking = false;
         }
+    }
+
+    // A disable stops the sequences under this object, and with them a running cycle, so the next
+    // entry starts a new one.
+    void OnDisable()
+    {
+        isCycling = false;
     }
 
     public void PlayOpenAnimation()
     {
         isWorking = true;
         isClose = false;
-        StartWorkANimation();
+        // A truck back before the running cycle ended keeps that cycle going instead of starting a
+        // second one beside it.
+        if (!isCycling)
+        {
+            isCycling = true;
+            StartWorkANimation();
+        }
     }
 
     /// <summary>
@@ -363,6 +381,10 @@ public class LandFillManage : MonoBehaviour
                 Action<Action> step = workActionList[0];
                 workActionList.RemoveAt(0);
                 step(WorkAnimationCycle);
+            }
+            else
+            {
+                isCycling = false;
             }
         }
     }

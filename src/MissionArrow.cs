@@ -44,13 +44,12 @@ public class MissionArrow : MonoBehaviour {
                 mission = FindObjectOfType<TrashcanCreator>();
             }
 
-            // This would throw if no TrashcanCreator exists in the scene.
-            if (mission.nowMissionNode == null)
+            if (mission && mission.nowMissionNode == null)
             {
                 return;
             }
 
-            missionTarget = mission.nowMissionNode.gameObject;
+            missionTarget = mission ? mission.nowMissionNode.gameObject : null;
 
             if (!target || !mission)
             {
@@ -59,6 +58,8 @@ public class MissionArrow : MonoBehaviour {
 
                 return;
             }
+
+            arrow.SetActive(true);
         }
         else
         {

@@ -29,6 +29,12 @@ public class NumberShowWithAnim : MonoBehaviour {
     public virtual void OnDisable()
     {
         StopUpdate();
+        // A disable stops a running count with its callback, so it ends here at its target.
+        if (!FreshFlag)
+        {
+            FreshFlag = true;
+            text.text = money.ToString();
+        }
     }
     public void StartUpdate()
     {
@@ -115,7 +121,7 @@ public class NumberShowWithAnim : MonoBehaviour {
                 }
 
             // Linear step, e.g. from 100 to 300 over 1 s, at 0.5 s it shows 200.
-            numberText.text = (int)(from + (timer / time) * (to - from)) + "";
+            numberText.text = (int)(from + Mathf.Min(timer / time, 1) * (to - from)) + "";
             yield return null;
         }
         // The loop may stop short of the exact end, so the final value is set here.

@@ -6,8 +6,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Persistent fuel singleton. It refills fuel over time outside "ingame", drains it while
-/// decreaseOil is set and tracks the 24-hour real-money state. Timestamps are day-of-year seconds
-/// plus time of day, stored as strings in PlayerPrefs.
+/// decreaseOil is set and tracks the 24-hour real-money state. Timestamps are stored as strings in
+/// PlayerPrefs: the refill deadline in seconds since 1970, the 24-hour deadline in day-of-year
+/// seconds plus time of day.
 /// </summary>
 public class OilAdder : SDKComponent
 {
@@ -54,7 +55,7 @@ public class OilAdder : SDKComponent
         if (PlayerPrefs.GetInt("fristStart_Oil", 0) == 0)
         {
             PlayerPrefs.SetInt("fristStart_Oil", 1);
-            PlayerPrefs.SetString(lastRemainTime_Oil, (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+            PlayerPrefs.SetString(lastRemainTime_Oil, ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime).ToString());
             PlayerPrefs.SetString(futureTime_24Hour_Oil, (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + WaitTime_24Hour).ToString());
             PlayerPrefs.SetInt(realMoneyBuy_Oil, 0);
         }
@@ -68,15 +69,15 @@ public class OilAdder : SDKComponent
     {
         if (CanUpdateOil())
         {
-            float remainTime = (float)(lastLifeTime - (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float remainTime = (float)(lastLifeTime - (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds);
             // More than one whole unit interval has passed since the deadline. For example, a
-            // remaining time of -20 s with 6 s per unit adds 3 units at once, and the leftover
-            // fraction is dropped.
+            // remaining time of -20 s with 6 s per unit adds the unit due then and 3 more at once,
+            // and the next one is due in 4 s.
             if (remainTime < -oneLifeWaitTime)
             {
-                int addNumber = (int)Mathf.Abs(remainTime / oneLifeWaitTime);
+                int addNumber = (int)Mathf.Abs(remainTime / oneLifeWaitTime) + 1;
                 AddPlayerLife(addNumber);
-                PlayerPrefs.SetString(lastRemainTime_Oil, (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime_Oil, ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime + remainTime % oneLifeWaitTime).ToString());
                 lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
             }
             else
@@ -85,7 +86,7 @@ public class OilAdder : SDKComponent
                 {
                     AddPlayerLife(1);
 
-                    PlayerPrefs.SetString(lastRemainTime_Oil, (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+                    PlayerPrefs.SetString(lastRemainTime_Oil, ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime).ToString());
                     lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
                 }
                 // This is the total time to full. It counts the missing units times the unit time,
@@ -99,10 +100,10 @@ public class OilAdder : SDKComponent
             // While in "ingame" or at full fuel, no fuel is added. The deadline is still moved
             // forward, so time spent in this state is not credited later.
             remainAddoilTime = (Main.Sington().GetUserData().MaxOil - Main.Sington().GetUserData().gameOil) * oneLifeWaitTime;
-            float remainTime = (float)(lastLifeTime - (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float remainTime = (float)(lastLifeTime - (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds);
             if (remainTime <= 0)
             {
-                PlayerPrefs.SetString(lastRemainTime_Oil, (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+                PlayerPrefs.SetString(lastRemainTime_Oil, ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime).ToString());
                 lastLifeTime = double.Parse(PlayerPrefs.GetString(lastRemainTime_Oil));
             }
         }

@@ -38,7 +38,7 @@ public class PPAdder : SDKComponent
         {
             PlayerPrefs.SetInt("fristStart_Life", 1);
             PlayerPrefs.SetInt("playerLife", Main.Sington().GetUserData().gamePP);
-            PlayerPrefs.SetString("lastRemainTime", (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+            PlayerPrefs.SetString("lastRemainTime", ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime).ToString());
             PlayerPrefs.SetString("futureTime_24Hour", (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + WaitTime_24Hour).ToString());
             PlayerPrefs.SetInt("RealMoneyBuyPP", 0);
         }
@@ -54,13 +54,14 @@ public class PPAdder : SDKComponent
         // extra lives at max.
         if (waitToAddOne)
         {
-            float remainTime = (float)(lastLifeTime - (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds));
+            float remainTime = (float)(lastLifeTime - (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds);
             if (remainTime < -oneLifeWaitTime)
             {
-                // Whole intervals past the deadline are granted at once, capped by maxPP.
-                int addNumber = (int)Mathf.Abs(remainTime / oneLifeWaitTime);
+                // The life due at the deadline and each whole interval since are granted at once,
+                // capped by maxPP; the part of an interval already waited counts toward the next.
+                int addNumber = (int)Mathf.Abs(remainTime / oneLifeWaitTime) + 1;
                 AddPlayerLife(addNumber);
-                PlayerPrefs.SetString("lastRemainTime", (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+                PlayerPrefs.SetString("lastRemainTime", ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime + remainTime % oneLifeWaitTime).ToString());
                 lastLifeTime = double.Parse(PlayerPrefs.GetString("lastRemainTime"));
             }
             else
@@ -69,7 +70,7 @@ public class PPAdder : SDKComponent
                 {
                     AddPlayerLife(1);
 
-                    PlayerPrefs.SetString("lastRemainTime", (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime).ToString());
+                    PlayerPrefs.SetString("lastRemainTime", ((DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds + oneLifeWaitTime).ToString());
                     lastLifeTime = double.Parse(PlayerPrefs.GetString("lastRemainTime"));
                 }
                 nowLifeWaitTime = remainTime;

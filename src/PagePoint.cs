@@ -87,7 +87,7 @@ public class PagePoint : MonoBehaviour
 
     public void FreashPosition()
     {
-        points[0].GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+        points[0].GetComponent<RectTransform>().anchoredPosition = positionOffset;
         for (int i = 1; i < points.Count; i++)
         {
             points[i].GetComponent<RectTransform>().anchoredPosition = new Vector2(i * xDistance, i * yDistance) + positionOffset;

@@ -33,7 +33,8 @@ public class PartyBus : MonoBehaviour {
 			GDECarData carData;
 			Main.Sington().GetGameDate().TryGetCustom(CarName , out carData);
 			// Top speed grows linearly with upgrades: speed 100, addspeed 5 and level 3 give 115.
-			this.gameObject.GetComponent<RCCCarControllerV2>().maxspeed = carData.speed + (carData.addspeed * carData.nowLevel);
+			if (carData != null)
+				this.gameObject.GetComponent<RCCCarControllerV2>().maxspeed = carData.speed + (carData.addspeed * carData.nowLevel);
 		}
 	}
 

@@ -12,13 +12,14 @@ public class RideTriger : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(Input.GetKeyDown (KeyCode.V))
+		if(havePeople && Input.GetKeyDown (KeyCode.V))
 		{
-			// V rides and C gets off; both fade first, then call DoRide or DoUnRide by message.
+			// With someone inside, V rides and C gets off; both fade first, then call DoRide or
+			// DoUnRide by message.
 			FadeEffect.DoFade(1,this.gameObject,"DoRide",0);
 			DarkTonic.MasterAudio.MasterAudio.PlaySound ("Ride");
 		}
-		if(Input.GetKeyDown (KeyCode.C))
+		if(havePeople && Input.GetKeyDown (KeyCode.C))
 		{
 			FadeEffect.DoFade(1,this.gameObject,"DoUnRide",0);
 			DarkTonic.MasterAudio.MasterAudio.PlaySound ("Ride");

@@ -71,7 +71,7 @@ public class ScaleLocalItem : JointItems.JointItem
     [ContextMenu("CaculateUnitLength")]
     public void CaculateUnitLength()
     {
-        this.actionCurrentValue = transform.localScale;
+        this.actionCurrentValue = itemRoot.localScale;
         // Skipped for a zero value so the division never runs; unitLength then keeps its old
         // value.
         if (Mathf.Abs(GetCurrentValue()) >float.Epsilon)

@@ -147,6 +147,7 @@ public class SoundsStmosphere : MonoBehaviour {
     {
         isDoorOpen = false;
         // Restores at once instead of fading back.
+        fadeOutMusicCurrentVolume = fadeOutMusicOldVolume;
         MasterAudio.PlaylistMasterVolume = fadeOutMusicOldVolume;
     }
     public void SetMusicVolue(float volume)

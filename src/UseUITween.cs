@@ -83,7 +83,7 @@ public class UseUITween : MonoBehaviour
             }
             else
             {
-                if (isUseTween && !preFlagShow)
+                if (isUseTween && preFlagShow)
                 {
                     UITween.SetTweenShow(tweenName);
                 }
@@ -102,7 +102,7 @@ public class UseUITween : MonoBehaviour
             }
             else
             {
-                if (isUseTween && !preFlagShow)
+                if (isUseTween && preFlagShow)
                 {
                     UITween.SetTweenShow(tweenName);
                 }

@@ -77,7 +77,6 @@ public class CareerTests : GameTest
 			GarbageStationManager station = Bind(Child("Lift", clear.transform).AddComponent<GarbageStationManager>());
 			station.liftTime = 1;
 			CarStationOpenDoor door = Child("Door", clear.transform).AddComponent<CarStationOpenDoor>();
-			door.triggerLayer = 1;
 			door.openanim = Child("DoorOpen", door.transform).AddComponent<UITween>();
 			door.openanim.isShown = false;
 			clear.gameObject.AddComponent<MiniMapPoint>().type = MiniMapPoint.MiniPointType.Station;

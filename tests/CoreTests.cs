@@ -46,6 +46,12 @@ public class CoreTests : GameTest
 
 		main.GetNowLevelData(3).nowStars = 2;
 		Assert.Equal(2, main.GetNowLevelData(3).nowStars);
+
+		// A prize without an unlock item resets too.
+		((System.Collections.Generic.Dictionary<string, object>)GDEDataManager.DataDictionary["Lottery1"])["unLockItem"] = "";
+		GDELotteryData prize = main.TryGetCustom<GDELotteryData>("Lottery1");
+		prize.ResetAll();
+		Assert.Null(prize.unLockItem);
 	}
 
 	[Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 public class FuelTests : GameTest
 {
-	static double Now => DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds;
+	static double Now => (DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
 
 	static GDEUserDataData User => Main.Sington().GetUserData();
 
@@ -65,15 +65,16 @@ public class FuelTests : GameTest
 	{
 		OiShowlPanel[] panel = LayOutGame();
 		User.gameOil = 50;
-		// Saved by the last run: the next unit was due 100 s ago (18 s a unit: 1800 s for 100).
+		// Saved by the last run: the next unit was due 100 s ago (18 s a unit: 1800 s for 100), so
+		// that one and five more are in, and the next is due in 8 s.
 		PlayerPrefs.SetInt("fristStart_Oil", 1);
 		PlayerPrefs.SetString("lastRemainTime_Oil", (Now - 100).ToString());
 		Load("Garage");
 		Engine.Frame();
-		Assert.Equal(55, User.gameOil);
+		Assert.Equal(56, User.gameOil);
 		Engine.Run(0.1f);
-		Assert.Equal("55%", panel[0].pesentText.text);
-		Assert.Matches("^13:4[0-9]$", panel[0].remainText.text);
+		Assert.Equal("56%", panel[0].pesentText.text);
+		Assert.Matches("^13:(19|20)$", panel[0].remainText.text);
 		Assert.False(panel[0].warningFlag.activeSelf);
 
 		User.gameOil = 2;
@@ -188,31 +189,32 @@ public class FuelTests : GameTest
 	public void LivesCountBackUpAndSellForAnAdOrRealMoney()
 	{
 		User.gamePP = 5;
-		// Saved by the last run: the next life was due 1300 s ago (one every 600 s).
+		// Saved by the last run: the next life was due 1300 s ago (one every 600 s), so that one and
+		// two more are in, and the next is due in 500 s.
 		PlayerPrefs.SetInt("fristStart_Life", 1);
 		PlayerPrefs.SetString("lastRemainTime", (Now - 1300).ToString());
 		PPAdder adder = PPAdder.GetSington();
 		Engine.Frame();
-		Assert.Equal(7, User.gamePP);
-		Assert.Equal(7, PlayerPrefs.GetInt("playerLife"));
+		Assert.Equal(8, User.gamePP);
+		Assert.Equal(8, PlayerPrefs.GetInt("playerLife"));
 		adder.DecreasePLayerLife();
-		Assert.Equal(6, User.gamePP);
-		Assert.Equal(6, adder.playerLife);
+		Assert.Equal(7, User.gamePP);
+		Assert.Equal(7, adder.playerLife);
 
 		PPAdderCanvas canvas = Bind(new GameObject("PPAdderCanvas").AddComponent<PPAdderCanvas>());
 		Engine.Frame();
 		Assert.False(canvas.watchADsMask.activeSelf);
-		Assert.Matches("^(10:00|09:5[0-9])$", canvas.remainTime_OneLife.text);
+		Assert.Matches("^08:(19|20)$", canvas.remainTime_OneLife.text);
 		canvas.WatchReward.OnClick();
 		Engine.Frame();
-		Assert.Equal(7, User.gamePP);
+		Assert.Equal(8, User.gamePP);
 		Assert.True(canvas == null);
 
 		canvas = Bind(new GameObject("PPAdderCanvas").AddComponent<PPAdderCanvas>());
 		Engine.Frame();
 		canvas.OnRealMoneyBuy();
 		Engine.Frame();
-		Assert.Equal(7, User.gamePP);
+		Assert.Equal(8, User.gamePP);
 		Assert.Equal(0, PlayerPrefs.GetInt("RealMoneyBuyPP"));
 		SDKManager.Instance().MarkPaid("LifeKey_2.99");
 		canvas.OnRealMoneyBuy();

@@ -164,6 +164,16 @@ public class GarageTests : GameTest, IDisposable
 		Assert.Equal(0.43f, garage.speedLevel.value, 3);
 		garage.ToggleCameraTarge();
 		Assert.Equal("car1", garage.GetNowCar().Key);
+
+		// Laid out vertically, the list rests on page 1 and stays there through a small drag.
+		drag.moveX = false;
+		drag.moveY = true;
+		Engine.Run(3);
+		drag.OnPointerDown(new PointerEventData());
+		drag.OnDrag(new PointerEventData { delta = new Vector2(0, 2), dragging = true });
+		drag.OnEndDrag(new PointerEventData());
+		Assert.Equal(1, drag.nowPage);
+		Assert.Equal(1, garage.nowCar);
 		NoErrors();
 	}
 

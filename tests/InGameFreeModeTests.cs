@@ -34,6 +34,14 @@ public class InGameFreeModeTests : GameTest
 		Assert.Equal(5200, Main.Sington().GetUserData().money);
 		Assert.Equal(1, game.Rule.eatGuide);
 
+		// Two rewards half a second apart: each flying coin lands and goes.
+		game.Rule.MissionEnterGuider();
+		Engine.Run(0.5f);
+		game.Rule.MissionEnterGuider();
+		Engine.Run(3.2f);
+		Assert.Equal(5400, Main.Sington().GetUserData().money);
+		Assert.Null(GameObject.Find("targetText(Clone)"));
+
 		game.Rule.OpenResultPanel();
 		Assert.True(game.Ui.result.activeSelf);
 		Assert.Equal(new[] { "1", "X100", "100" }, new[] { game.Ui.guideNumTex.text, game.Ui.guidePrice.text, game.Ui.freeTotalBonus.text });

@@ -78,16 +78,40 @@ public class InGameLevelTests : GameTest
 	[Fact]
 	public void PlayLoaderLevel()
 	{
+		JointItems.JointItem one = null, two = null;
 		InGame game = InGameScene.Load(ModeInfo.ModeType.Level, g =>
 		{
 			Engine.RegisterPrefab("Level/Level1", InGameScene.LoaderLevel);
-			InGameScene.Environment(null);
+			// The loader has no reversing lamp; the landfill's two excavators each raise and lower an arm.
+			((GameObject)Resources.Load("Bus/loader1")).GetComponent<CarMachineCtrl>().backRunLight = null;
+			LandFillManage landFill = InGameScene.Environment(null).landFillmanageANimation;
+			one = landFill.exvactorNpcOneSequence.gameObject.AddComponent<JointItems.JointItem>();
+			two = landFill.exvactorNpcTwoSequence.gameObject.AddComponent<JointItems.JointItem>();
+			foreach (var npc in new[] { (landFill.exvactorNpcOneSequence, one), (landFill.exvactorNpcTwoSequence, two) })
+				npc.Item1.steps = new[] { 1, 0 }.Select(v => new JointItems.JointItemSequenceAction.Step { item = npc.Item2, targetValue = v }).ToList();
 		});
 		Assert.False(game.Loader.activeSelf);
 		game.Rule.ChangeVihicle();
 		Assert.True(game.Loader.activeSelf);
 		Assert.False(game.Truck.activeSelf);
 		Assert.Same(game.Loader, game.Rule.userCar.gameObject);
+		CnControls.CnInputManager.SetAxis("Vertical", -1);
+		Engine.Frame();
+		CnControls.CnInputManager.SetAxis("Vertical", 0);
+
+		// The excavators take turns while the loader is in, also when it leaves and comes back
+		// in the middle of a turn.
+		LandFillManage land = game.Rule.enviormentControl.landFillmanageANimation;
+		Collider cube = game.Loader.transform.Find("ParkCube").GetComponent<Collider>();
+		land.SendMessage("OnTriggerEnter", cube);
+		Engine.Run(2.5f);
+		Assert.True(two.GetCurrentValue() > 0);
+		land.SendMessage("OnTriggerExit", cube);
+		Engine.Run(0.2f);
+		land.SendMessage("OnTriggerEnter", cube);
+		for (int i = 0; i < 300; i++, Engine.Frame())
+			Assert.False(one.GetCurrentValue() > 0 && two.GetCurrentValue() > 0);
+		land.SendMessage("OnTriggerExit", cube);
 
 		LoaderStopNode stop = game.Node<LoaderStopNode>();
 		InGameScene.Park(game, stop.parkArea);
@@ -104,6 +128,22 @@ public class InGameLevelTests : GameTest
 		Assert.True(RunUntil(() => game.Rule.enviormentControl.landFillmanageANimation.speciviewCamera.activeSelf, 10));
 		Assert.True(RunUntil(() => game.Rule.gameState == GameState.win, 10));
 		Assert.True(game.Loader.activeSelf == false && game.Rule.cameraTransform.gameObject.activeSelf);
+		AssertNoError();
+	}
+
+	[Fact]
+	public void LevelArrowWaitsForAMission()
+	{
+		ModeInfo.GetSington().NowModeInfo = ModeInfo.ModeType.Level;
+		MissionArrow arrow = Bind(new GameObject("MissionArrow").AddComponent<MissionArrow>());
+		Engine.Frame();
+		Assert.False(arrow.arrow.activeSelf);
+		TrashcanCreator level = new GameObject("Level").AddComponent<TrashcanCreator>();
+		MissionNode node = InGameScene.Child("Node", level.transform).AddComponent<MissionNode>();
+		level.LevelInit();
+		Engine.Frame();
+		Assert.True(arrow.arrow.activeSelf);
+		Assert.Same(node.gameObject, arrow.missionTarget);
 		AssertNoError();
 	}
 
@@ -127,7 +167,7 @@ public class InGameLevelTests : GameTest
 		Assert.True(game.Ui.win.activeSelf);
 		Assert.Equal(new[] { false, true, true }, new[] { game.Ui.garageButton, game.Ui.nextLevelButton, game.Ui.restartButton }.Select(b => b.activeSelf));
 		Assert.True(game.Ui.winDoubleRewardPanel.activeSelf);
-		Assert.Equal(new[] { "100", "140", "240", "1500", "3600" }, new[] { game.Ui.starBonueD1.text, game.Ui.timeBonusD1.text,
+		Assert.Equal(new[] { "100", "140", "240", "1500", "1640" }, new[] { game.Ui.starBonueD1.text, game.Ui.timeBonusD1.text,
 			game.Ui.totalBonusD1.text, game.Ui.starBonueD2.text, game.Ui.totalBonusD2.text });
 		Assert.Equal(5000, Main.Sington().GetUserData().money);
 		Assert.False(UITweenShown("winOverButton"));

@@ -374,12 +374,41 @@ public class MenuTests : GameTest
 		Assert.Equal("5400", coins.text.text);
 		Assert.Contains("GetReward", DarkTonic.MasterAudio.MasterAudio.SoundsPlayed);
 
+		// Hidden in the middle of a count, it shows the new balance when back and keeps counting.
+		Main.EarnMoney(400, false);
+		Engine.Run(1);
+		money.SetActive(false);
+		money.SetActive(true);
+		Assert.Equal("5800", coins.text.text);
+
 		TimeManager.scale = 0;
 		money.SetActive(false);
 		money.SetActive(true);
-		Main.PayMoeny(400, false);
+		Main.PayMoeny(800, false);
 		Engine.Run(2);
 		Assert.Equal("5000", coins.text.text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AdButtonTweenFollowsTheObjectItWatches()
+	{
+		UITween tween = new GameObject("AdButton").AddComponent<UITween>();
+		UseUITween use = new GameObject("UseUITween").AddComponent<UseUITween>();
+		use.gameObject.SetActive(false);
+		use.isUseTween = true;
+		use.isUseGameObjectActive = true;
+		use.useGameobject = new GameObject("Ready");
+		use.tweenName = "AdButton";
+		use.gameObject.SetActive(true);
+		Engine.Frame();
+		Assert.True(tween.isShown);
+		use.useGameobject.SetActive(false);
+		Engine.Frame();
+		Assert.False(tween.isShown);
+		use.useGameobject.SetActive(true);
+		Engine.Frame();
+		Assert.True(tween.isShown);
 		NoErrors();
 	}
 

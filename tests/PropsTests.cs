@@ -106,9 +106,11 @@ public class PropsTests : GameTest
 		RideListener listener = new GameObject("Level").AddComponent<RideListener>();
 		NotificationCenter.DefaultCenter.AddObserver(listener, "RideCar");
 		NotificationCenter.DefaultCenter.AddObserver(listener, "UnRideCar");
+		Collider player = new GameObject("Player").AddComponent<Collider>();
 		foreach (bool boardWithRideTriger in new[] { false, true })
 		{
 			listener.heard.Clear();
+			MasterAudio.SoundsPlayed.Clear();
 			GameObject car = new GameObject("Loader");
 			RCCCarControllerV2 controller = car.AddComponent<RCCCarControllerV2>();
 			car.AddComponent<VehicleController>().isCanUse = false;
@@ -117,6 +119,12 @@ public class PropsTests : GameTest
 				door.AddComponent<RideTriger>().car = car;
 			else
 				door.AddComponent<GoUpTriger>().car = car;
+			// V does nothing until the player walks into the trigger.
+			Engine.PressKey(KeyCode.V);
+			Engine.Run(0.6f);
+			Assert.Empty(MasterAudio.SoundsPlayed);
+			Assert.False(car.GetComponent<VehicleController>().isCanUse);
+			door.SendMessage("OnTriggerEnter", player);
 			Engine.PressKey(KeyCode.V);
 			Engine.Frame();
 			Assert.Contains("Ride", MasterAudio.SoundsPlayed);
@@ -269,6 +277,14 @@ public class PropsTests : GameTest
 		Assert.Equal(new Vector3(1, 1, 2), piston.transform.localScale);
 		piston.CaculateUnitLength();
 		Near(3, piston.unitLength, 0.001f);
+		// A rod that scales another object takes its value from that object's scale.
+		ScaleLocalItem rod = new GameObject("Rod").AddComponent<ScaleLocalItem>();
+		Child(rod.gameObject, "RodTarget").transform.localPosition = new Vector3(0, 0, 3);
+		rod.Reset();
+		rod.itemRoot = Child(rod.gameObject, "Barrel").transform;
+		rod.itemRoot.localScale = new Vector3(1, 1, 2);
+		rod.CaculateUnitLength();
+		Near(1.5f, rod.unitLength, 0.001f);
 
 		ShowTestInfo info = new GameObject("TestInfo").AddComponent<ShowTestInfo>();
 		Bind(info);

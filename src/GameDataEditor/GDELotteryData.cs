@@ -231,9 +231,10 @@ namespace GameDataEditor
 			dict.TryGetString(unLockItemKey, out unLockItemKey1);
 			dict.TryGetCustom<GDEUnLockItemData>(GDEDataManager.DataDictionary, unLockItemKey1, out _unLockItem);
 			unLockItem = GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem);
-			// If no unlock item resolves, unLockItem is null at this point and ResetAll cannot be
-			// called on it.
-			unLockItem.ResetAll();
+			if (unLockItem != null)
+			{
+				unLockItem.ResetAll();
+			}
 		}
 		#endregion
 		public void ResetAll()
