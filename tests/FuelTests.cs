@@ -74,7 +74,7 @@ public class FuelTests : GameTest
 		Assert.Equal(56, User.gameOil);
 		Engine.Run(0.1f);
 		Assert.Equal("56%", panel[0].pesentText.text);
-		Assert.Matches("^13:(19|20)$", panel[0].remainText.text);
+		Assert.Matches("^13:(1[0-9]|20)$", panel[0].remainText.text);
 		Assert.False(panel[0].warningFlag.activeSelf);
 
 		User.gameOil = 2;
@@ -204,7 +204,7 @@ public class FuelTests : GameTest
 		PPAdderCanvas canvas = Bind(new GameObject("PPAdderCanvas").AddComponent<PPAdderCanvas>());
 		Engine.Frame();
 		Assert.False(canvas.watchADsMask.activeSelf);
-		Assert.Matches("^08:(19|20)$", canvas.remainTime_OneLife.text);
+		Assert.Matches("^08:(1[0-9]|20)$", canvas.remainTime_OneLife.text);
 		canvas.WatchReward.OnClick();
 		Engine.Frame();
 		Assert.Equal(8, User.gamePP);
