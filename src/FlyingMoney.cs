@@ -9,7 +9,6 @@ using DarkTonic.MasterAudio;
 public class FlyingMoney : MonoBehaviour
 {
     public Transform targetText;          //需要飞到空中的UI对象
-    Transform _targetObj;
     public float animTime = 2.0f;       //飞行需要的时间
     public float moveUpDistance = 20; //上浮的距离
     /// <summary>
@@ -31,13 +30,12 @@ public class FlyingMoney : MonoBehaviour
         if (targetText)
         {
             // Each call makes its own copy, which every later step is handed, so flights may overlap.
-            _targetObj=(Transform)Instantiate(targetText, targetText.position, targetText.rotation);
-            Transform copy = _targetObj;
-            _targetObj.gameObject.SetActive(true);
-            _targetObj.parent = targetText.parent;
-            _targetObj.localScale = Vector3.one;
+            Transform copy = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            copy.gameObject.SetActive(true);
+            copy.parent = targetText.parent;
+            copy.localScale = Vector3.one;
             // SetUpdate(true) runs the tween on unscaled time so it plays while paused.
-            _targetObj.DOMoveY(_targetObj.position.y + moveUpDistance, animTime*moveUpTimePecent
+            copy.DOMoveY(copy.position.y + moveUpDistance, animTime*moveUpTimePecent
                 ).SetUpdate(true).OnComplete(() => Anim2(copy));
         }
     }

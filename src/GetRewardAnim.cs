@@ -9,7 +9,6 @@ using DarkTonic.MasterAudio;
 public class GetRewardAnim : MonoBehaviour
 {
     public Transform targetText;          //需要飞到空中的UI对象
-    Transform _targetObj;
     public bool isUseAni3 = false;
     public float animTime = 2.0f;       //飞行需要的时间
     public float moveUpDistance = 40; //上浮的距离
@@ -30,12 +29,11 @@ public class GetRewardAnim : MonoBehaviour
     {
         if (targetText)
         {
-            _targetObj = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
-            Transform copy = _targetObj;
-            _targetObj.gameObject.SetActive(true);
-            _targetObj.parent = targetText.parent;
-            _targetObj.localScale = Vector3.one;
-            _targetObj.DOMoveY(_targetObj.position.y + moveUpDistance, animTime * moveUpTimePecent
+            Transform copy = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            copy.gameObject.SetActive(true);
+            copy.parent = targetText.parent;
+            copy.localScale = Vector3.one;
+            copy.DOMoveY(copy.position.y + moveUpDistance, animTime * moveUpTimePecent
                 ).SetUpdate(true).OnComplete(() => Anim2(copy));
         }
     }
