@@ -40,7 +40,7 @@ public abstract class CarItemsControl : MonoBehaviour {
 			}
 			while (items.Count < list.Count)
 			{
-				GameObject item = (GameObject)Instantiate(itemPrefab);
+				GameObject item = Instantiate(itemPrefab);
 				item.transform.SetParent(content != null ? content : transform, false);
 				item.SetActive(true);
 				items.Add(item.GetComponent<CarItemsView>());

@@ -488,11 +488,11 @@ public class CareerUIManaget : MonoBehaviour {
             // The scene template is cloned when it is active; otherwise the car's mini 3D map
             // route group is cloned.
             if (trafficGroupCopied.activeInHierarchy) {
-                trafficGroupCopy = Instantiate(trafficGroupCopied, trafficGroupCopied.transform.position, trafficGroupCopied.transform.rotation) as GameObject;
+                trafficGroupCopy = Instantiate(trafficGroupCopied, trafficGroupCopied.transform.position, trafficGroupCopied.transform.rotation);
             } else {
 
                 GameObject showTrafficGroup = CarParkGameRule.single.userCar.GetComponent<CarMachineCtrl>().mini3Dmap.NavigationItemParent().gameObject;
-                trafficGroupCopy = Instantiate(showTrafficGroup, showTrafficGroup.transform.position, showTrafficGroup.transform.rotation) as GameObject;
+                trafficGroupCopy = Instantiate(showTrafficGroup, showTrafficGroup.transform.position, showTrafficGroup.transform.rotation);
 
             }
             // Passing false keeps the local values, and they are then reset so the copy lines up

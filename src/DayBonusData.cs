@@ -31,7 +31,7 @@ public class DayBonusData : MonoBehaviour {
 		// CoinItem.
 		for(int i=0;i<dailyBonusControl.dayList.Count;i++)
         {
-			CoinItem coinItem = (CoinItem)dailyBonusControl.dayList[i];
+			CoinItem coinItem = dailyBonusControl.dayList[i];
 			coinItem.icon.sprite = datDatas[i].moneyicon;
 			coinItem.icon.SetNativeSize();
 			coinItem.nomalReward.text = "+" + (datDatas[i].money);

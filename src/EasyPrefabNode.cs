@@ -22,7 +22,7 @@ public class EasyPrefabNode : MonoBehaviour
 			GameObject prefab = Resources.Load(assetPath) as GameObject;
 			if (prefab != null)
 			{
-				GameObject loadedAsset = (GameObject)Instantiate(prefab);
+				GameObject loadedAsset = Instantiate(prefab);
 				loadedAsset.name = prefab.name;
 				loadedAsset.transform.SetParent(transform, false);
 				foreach (EasyPrefabExData data in loadedAsset.GetComponents<EasyPrefabExData>())

@@ -41,7 +41,7 @@ public class GarbagecanControl : MonoBehaviour
 		if ((int)type >= garbageModels.Count || garbageModels[(int)type] == null)
 			return;
 		GameObject model = garbageModels[(int)type];
-		GameObject copy = (GameObject)Instantiate(model, model.transform.position, model.transform.rotation);
+		GameObject copy = Instantiate(model, model.transform.position, model.transform.rotation);
 		copy.transform.SetParent(model.transform.parent);
 		copy.transform.localScale = model.transform.localScale;
 		copy.SetActive(true);

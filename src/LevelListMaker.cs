@@ -14,7 +14,7 @@ public class LevelListMaker : MonoBehaviour {
 		List<GameObject> list = new List<GameObject>();
 		for (int i = 0; i < count; i++)
 		{
-			GameObject item = (GameObject)Instantiate(itemPrefab);
+			GameObject item = Instantiate(itemPrefab);
 			item.name = itemPrefab.name + i;
 			item.transform.SetParent(parent != null ? parent : transform, false);
 			item.SetActive(true);

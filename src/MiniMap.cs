@@ -105,6 +105,6 @@ public class MiniMap : MonoBehaviour
 
 	Transform PointParent()
 	{
-		return pointParent != null ? (Transform)pointParent : transform;
+		return pointParent != null ? pointParent : transform;
 	}
 }

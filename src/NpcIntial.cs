@@ -24,7 +24,7 @@ public class NpcIntial : MonoBehaviour
         if (colliderRigi.gameObject.CompareTag("Ground")&&playOnce)
         {
             playOnce=false;
-            GameObject smoke=(GameObject) Instantiate(smokeprefab, colliderRigi.contacts[0].point, Quaternion.identity);
+            GameObject smoke=Instantiate(smokeprefab, colliderRigi.contacts[0].point, Quaternion.identity);
             DOVirtual.DelayedCall(0.5f, () =>
             {
                 // NpcCar is enabled 0.5 s after landing, before backAction, which defaults to 1.5
