@@ -195,10 +195,10 @@ public class CareerManager : MonoBehaviour
         UpdateUiShow();
 
         // A collected bin waits in lastShowGarbageCan and goes back to the hidden pool only after
-        // five newer collections, so it is not offered again straight away.
+        // maxLastShow newer collections, so it is not offered again straight away.
         this.lastShowGarbageCan.Add(garageCan);
         this.showGarbageCan.Remove(garageCan);
-        if (this.lastShowGarbageCan.Count > 5)
+        if (this.lastShowGarbageCan.Count > this.maxLastShow)
         {
             this.hideGarbageCan.Add(this.lastShowGarbageCan[0]);
             this.lastShowGarbageCan.RemoveAt(0);

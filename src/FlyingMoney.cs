@@ -30,7 +30,7 @@ public class FlyingMoney : MonoBehaviour
         if (targetText)
         {
             // Each call makes its own copy, which every later step is handed, so flights may overlap.
-            Transform copy = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            Transform copy = Instantiate(targetText, targetText.position, targetText.rotation);
             copy.gameObject.SetActive(true);
             copy.parent = targetText.parent;
             copy.localScale = Vector3.one;
@@ -73,7 +73,7 @@ public class FlyingMoney : MonoBehaviour
         }
         else
         {
-            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
+            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {

@@ -29,7 +29,7 @@ public class GetRewardAnim : MonoBehaviour
     {
         if (targetText)
         {
-            Transform copy = (Transform)Instantiate(targetText, targetText.position, targetText.rotation);
+            Transform copy = Instantiate(targetText, targetText.position, targetText.rotation);
             copy.gameObject.SetActive(true);
             copy.parent = targetText.parent;
             copy.localScale = Vector3.one;
@@ -75,7 +75,7 @@ public class GetRewardAnim : MonoBehaviour
         else
         {
             // Adds a CanvasGroup when missing so the fade works on any UI object.
-            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * 0.1f
+            copy.gameObject.AddComponent<CanvasGroup>().DOFade(0, animTime * disappearTimepesent
                 ).SetUpdate(true).OnComplete(
                     () =>
                     {
