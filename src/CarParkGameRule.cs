@@ -1454,15 +1454,15 @@ public class CarParkGameRule : SDKComponent
     [ContextMenu("getnearstpoint")]
     public void GetNearstPoint()
     {
-        Vector3 temp = Vector3.zero;
-        float dis = 0f;
+        Vector3 nearest = Vector3.zero;
+        float tf = 0f;
         // Snaps the car onto the nearest traffic spline point. It is facing along the spline
         // tangent and lifted 0.5 up, with physics frozen during the move.
-        CurvySplineSegment nearstPoint = TrafficNavigation.GetNearstPointTraffic(userCar.transform.position, out temp, out dis);
+        CurvySplineSegment nearstPoint = TrafficNavigation.GetNearstPointTraffic(userCar.transform.position, out nearest, out tf);
 
         CurvySpline nearstCurve = nearstPoint.Spline;
 
-        Quaternion _rot = Quaternion.LookRotation(nearstCurve.GetTangent(dis));
+        Quaternion _rot = Quaternion.LookRotation(nearstCurve.GetTangent(tf));
 
         
         userCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
@@ -1477,7 +1477,7 @@ public class CarParkGameRule : SDKComponent
             userCar.GetComponent<GarbageAnimationControl>().copyGarbage.transform.SetParent(userCar.transform);
         }
       
-       	userCar.transform.position = new Vector3(temp.x, temp.y + 0.5f, temp.z);
+       	userCar.transform.position = new Vector3(nearest.x, nearest.y + 0.5f, nearest.z);
         userCar.transform.rotation = _rot;
 
         if (userCar.GetComponent<GarbageAnimationControl>().copyGarbage != null)
@@ -1485,8 +1485,6 @@ public class CarParkGameRule : SDKComponent
 
             userCar.GetComponent<GarbageAnimationControl>().copyGarbage.transform.SetParent(null);
         }
-
-        Transform connect = userCar.transform.root.FindChild("Connect");
 
         userCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
         userCar.gameObject.GetComponent<Rigidbody>().isKinematic = false;

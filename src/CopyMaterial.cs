@@ -20,8 +20,7 @@ public class CopyMaterial : MonoBehaviour {
 	public void CopyFatherMaterial() {
 		// Assigns the parent's shared material, so later edits to that asset affect both
 		// renderers.
-		Material tempMaterial = this.transform.parent.GetComponent<Renderer>().sharedMaterial;
-		this.transform.GetComponent<Renderer>().sharedMaterial = tempMaterial;
+		this.transform.GetComponent<Renderer>().sharedMaterial = this.transform.parent.GetComponent<Renderer>().sharedMaterial;
 	}
 
 	[ContextMenu("SetSonMaterial")]

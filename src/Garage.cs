@@ -118,9 +118,9 @@ public class Garage : SDKComponent {
 			CheckCarSurface(cars[i]);
 			// One preview model per car is spawned from Resources under ShowBus, so a missing
 			// toshow prefab makes the cast fail here.
-			GameObject tempBust = (GameObject) Instantiate(Resources.Load("ShowBus/" + cars[i].toshow));
-			tempBust.transform.SetParent(busSpace, false);
-			carShows.Add(tempBust);
+			GameObject carShow = (GameObject) Instantiate(Resources.Load("ShowBus/" + cars[i].toshow));
+			carShow.transform.SetParent(busSpace, false);
+			carShows.Add(carShow);
 
 			// If no key matches the saved car, nowCar stays 0 and the first truck is shown.
 			if(cars[i].Key == Main.Sington().GetUserData().nowcar)
@@ -132,9 +132,9 @@ public class Garage : SDKComponent {
 		for (int i=0; i<loads.Count; i++)
 		{
 			CheckCarSurface(loads[i]);
-			GameObject tempBust = (GameObject) Instantiate(Resources.Load("ShowBus/" + loads[i].toshow));
-			tempBust.transform.SetParent(loaderparent, false);
-			loaderShows.Add(tempBust);
+			GameObject loaderShow = (GameObject) Instantiate(Resources.Load("ShowBus/" + loads[i].toshow));
+			loaderShow.transform.SetParent(loaderparent, false);
+			loaderShows.Add(loaderShow);
 
 			if(loads[i].Key == Main.Sington().GetUserData().nowloader)
 			{
@@ -222,7 +222,7 @@ public class Garage : SDKComponent {
 	{
 		if(WidgetManager.Instance.nowStackSize == 0)
 		{
-			GameObject temp = (GameObject) Instantiate(Resources.Load("Garege_Tip1"));
+			Instantiate(Resources.Load("Garege_Tip1"));
 
 			// Counts how many times the tip was shown, starting from 0 when the key is absent.
 			PlayerPrefs.SetInt("ShowGarageTip1", PlayerPrefs.GetInt("ShowGarageTip1", 0) + 1);
@@ -575,7 +575,7 @@ public class Garage : SDKComponent {
 		float maxHandLevel = GetNowCar().handle + 10 * GetNowCar().addhandle;
 		
 		float nowTankLevel = GetNowCar().tankStart + GetNowCar().nowLevel * GetNowCar().addTank;
-		float maxTankHandLevel = GetNowCar().tankStart + 10 * GetNowCar().addTank;
+		float maxTankLevel = GetNowCar().tankStart + 10 * GetNowCar().addTank;
 
 		// Divisors scale stats to slider range 0..1: speed out of 100, handling 40 (80 on the
 		// second set), tank 25.
@@ -584,7 +584,7 @@ public class Garage : SDKComponent {
 		handlLevel.value = nowHandLevel / 40;
 		handlMaxLevel.value = maxHandLevel / 40;
 		tankLevel.value = nowTankLevel / 25;
-		tankMaxLevel.value = maxTankHandLevel / 25;
+		tankMaxLevel.value = maxTankLevel / 25;
 
 		speedLevel2.value = nowSpeedLevel / 100;
 		speedMaxLevel2.value = maxSpeedLevel / 100;
@@ -729,11 +729,11 @@ public class Garage : SDKComponent {
 		upgredeButton.SetChoosed(false);
 		vinylsButton.SetChoosed(false);
 
-		int nowPaint = GetNowWheelNumber();
+		int nowWheel = GetNowWheelNumber();
 		
 		wheelControl.JumpTo(GetNowCar().tempwheel);
 		
-		WheelDragEnd(nowPaint);
+		WheelDragEnd(nowWheel);
 
 		this.CheckCarSurface();
 	}
@@ -754,11 +754,11 @@ public class Garage : SDKComponent {
 		vinylsButton.SetChoosed(true);
 		
 		
-		int nowPaint = GetNowVinylsNumber();
+		int nowVinyls = GetNowVinylsNumber();
 		
 		vinylsControl.JumpTo(GetNowCar().tempimage);
 		
-		VinylsDragEnd(nowPaint);
+		VinylsDragEnd(nowVinyls);
 		
 		this.CheckCarSurface();
 	}

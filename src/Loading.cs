@@ -90,7 +90,7 @@ public class Loading : MonoBehaviour {
 
     public static void LoadScene(string sceneName,string loadingScene = "Loading"){
         // loadName is static so it survives into the loading scene, whose Loading reads it.
-        loadName = sceneName;;
+        loadName = sceneName;
         ChangeScene.StartChange(loadingScene, 2f);
     }
 

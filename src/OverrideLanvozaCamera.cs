@@ -91,8 +91,7 @@ public class OverrideLanvozaCamera : MonoBehaviour
     [ContextMenu("添加数值")]
     public void AddToChangdeData()
     {
-        SmoothFollowData newCameraData = cameraData;
-        changeDatas.Add(newCameraData);
+        changeDatas.Add(cameraData);
     }
 
 }

@@ -64,7 +64,7 @@ public class ParkArea : MonoBehaviour {
 			return ;
 		}
 		if (center.hitCount > 0 && succeed == false) {
-			Vector3 dir = center.target.root.GetComponent<Rigidbody>().velocity;
+			Vector3 velocity = center.target.root.GetComponent<Rigidbody>().velocity;
 			if (supportInverseParking == false) {
 				//Get angle between target rotation and indicate rotation . decied to parking backward or forward .
 				angle = Vector3.Angle (center.target.forward, this.transform.forward);
@@ -72,8 +72,8 @@ public class ParkArea : MonoBehaviour {
 				//Parking direction is ignored.
 				angle = 0;
 			}
-			dir.y = 0;
-			targetSpeed = dir.magnitude;
+			velocity.y = 0;
+			targetSpeed = velocity.magnitude;
 
 	
 			// All four side triggers must be clear, the center must be occupied, the truck nearly
@@ -94,8 +94,7 @@ public class ParkArea : MonoBehaviour {
 					{
 						parkinfo = (GameObject)Resources.Load("ParkInfo");
 					}
-					GameObject temp = (GameObject)Instantiate(parkinfo);
-					bar = temp.GetComponent<ParkInfo>();
+					bar = Instantiate(parkinfo).GetComponent<ParkInfo>();
 				} 
 
 				time += Time.deltaTime;

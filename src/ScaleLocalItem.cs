@@ -39,19 +39,17 @@ public class ScaleLocalItem : JointItems.JointItem
         {
             SetCurrentValue(1);
         }
-        float currentScale = GetDistance();
+        float distance = GetDistance();
         // Example: distance 3 with unitLength 1.5 gives a value of 2.
-        SetCurrentValue(currentScale / unitLength);
+        SetCurrentValue(distance / unitLength);
     }
 
     private float GetDistance()
     {
-        float currentScale = 0;
         // Needs itemRoot and targetConnect set; a null targetConnect throws here.
         targetPointLocalPosition = itemRoot.InverseTransformPoint(targetConnect.position);
         LocalScalePositionToNormalScale(ref targetPointLocalPosition);
-        currentScale = targetPointLocalPosition.magnitude;
-        return currentScale;
+        return targetPointLocalPosition.magnitude;
     }
 
     public override void Init()
