@@ -42,7 +42,7 @@ public class CarButtonDrag : PageSelect
 	public float movePageByDragSpeed = 50;
 	public RectTransform rectTransfrom;
 	public bool fixLimit = false;
-	Vector2 vec = Vector2.zero;
+	Vector2 lastDelta = Vector2.zero;
     public bool useSendMessageUpwards;
     public string SendMessageUpwards = "DragEnd";
 
@@ -92,20 +92,20 @@ public class CarButtonDrag : PageSelect
 		}
 
 		if (moveX) {
-			// Uses the last frame's unscaled delta stored in the vec field. A positive delta
+			// Uses the last frame's unscaled delta stored in the lastDelta field. A positive delta
 			// (moving right or up) goes back a page.
-			if (vec.x > movePageByDragSpeed) {
+			if (lastDelta.x > movePageByDragSpeed) {
 				nowPage--;
 			}
-			if (vec.x < -movePageByDragSpeed) {
+			if (lastDelta.x < -movePageByDragSpeed) {
 				nowPage++;
 			}
 		}
 		if (moveY) {
-			if (vec.y > movePageByDragSpeed) {
+			if (lastDelta.y > movePageByDragSpeed) {
 				nowPage--;
 			}
-			if (vec.y < -movePageByDragSpeed) {
+			if (lastDelta.y < -movePageByDragSpeed) {
 				nowPage++;
 			}
 		}
@@ -121,7 +121,7 @@ public class CarButtonDrag : PageSelect
 	}
 
 	public void OnDrag(PointerEventData eventData) {
-		// This local vec shadows the field. It holds the offset from home, not the pointer delta.
+		// This local vec holds the offset from home, not the pointer delta.
 		Vector2 vec =  rectTransfrom.anchoredPosition - oldAnchoredPosition;
         _movePosition = vec;
 
@@ -194,7 +194,7 @@ public class CarButtonDrag : PageSelect
 
 		draging = eventData.dragging;
 		// Stores the raw, unscaled delta for the flick test in OnEndDrag.
-		this.vec = eventData.delta;
+		lastDelta = eventData.delta;
 	}
 
 	void Update() {

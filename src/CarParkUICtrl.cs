@@ -404,12 +404,12 @@ public class CarParkUICtrl : MonoBehaviour {
     }
 
     public void ToggleWithoutAnimationUI(bool flag) {
-        for (int a = 0; a < withoutAnimationUI.Length; a++) {
-            withoutAnimationUI[a].SetActive(flag);
+        for (int i = 0; i < withoutAnimationUI.Length; i++) {
+            withoutAnimationUI[i].SetActive(flag);
         }
         if (ModeInfo.GetSington().IsInCareerMode) {
-            for (int a = 0; a < withoutAnimationCareerUI.Length; a++) {
-                withoutAnimationCareerUI[a].SetActive(flag);
+            for (int i = 0; i < withoutAnimationCareerUI.Length; i++) {
+                withoutAnimationCareerUI[i].SetActive(flag);
             }
         }
     }

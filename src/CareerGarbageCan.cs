@@ -113,14 +113,14 @@ public class CareerGarbageCan : EasyPrefabExData
 
         // The new model takes the old copy's parent and pose but keeps the prefab's own scale; the
         // old copy is destroyed and the reference replaced so later code sees the new object.
-        GameObject Obj = (GameObject)GameObject.Instantiate(showPrefab, showPrefab.transform.position, showPrefab.transform.rotation);
-        Obj.transform.SetParent(this.targetGarbageCan.copyGarbage.transform.parent);
-        Obj.transform.position = this.targetGarbageCan.copyGarbage.transform.position;
-        Obj.transform.rotation = this.targetGarbageCan.copyGarbage.transform.rotation;
-        Obj.transform.localScale = showPrefab.transform.localScale;
-        Obj.SetActive(true);
+        GameObject newGarbage = GameObject.Instantiate(showPrefab, showPrefab.transform.position, showPrefab.transform.rotation);
+        newGarbage.transform.SetParent(this.targetGarbageCan.copyGarbage.transform.parent);
+        newGarbage.transform.position = this.targetGarbageCan.copyGarbage.transform.position;
+        newGarbage.transform.rotation = this.targetGarbageCan.copyGarbage.transform.rotation;
+        newGarbage.transform.localScale = showPrefab.transform.localScale;
+        newGarbage.SetActive(true);
         GameObject.Destroy(this.targetGarbageCan.copyGarbage);
-        this.targetGarbageCan.copyGarbage = Obj;
+        this.targetGarbageCan.copyGarbage = newGarbage;
 
 
     }

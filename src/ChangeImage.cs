@@ -92,12 +92,12 @@ public class ChangeImage : MonoBehaviour
     {
         AddChangeImage(TypeName, this);
     }
-    public  void SetImage(bool bol)
+    public  void SetImage(bool activate)
     {
         // Returns early when the state is unchanged, so Show and Hide are not replayed.
-        if (bol == isActivate)
+        if (activate == isActivate)
             return;
-        if (bol==false)
+        if (activate==false)
         {
             isActivate = false;
             if (_image)
@@ -114,6 +114,6 @@ public class ChangeImage : MonoBehaviour
                 UiAnimation.Show();
         }
 
-        isActivate = bol;
+        isActivate = activate;
     }
 }

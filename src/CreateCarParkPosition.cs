@@ -90,11 +90,11 @@ public class CreateCarParkPosition : MonoBehaviour
         AutoCreatePosition current = autoGenerate[currentType];
         while (current.CreatePosition.Count > 0)
         {
-            GameObject temp = current.CreatePosition[0];
+            GameObject created = current.CreatePosition[0];
             current.CreatePosition.Remove(current.CreatePosition[0]);
             // DestroyImmediate is used so this works from the editor context menu outside play
             // mode.
-            DestroyImmediate(temp);
+            DestroyImmediate(created);
         }
     }
 }

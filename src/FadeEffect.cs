@@ -15,10 +15,10 @@ public class FadeEffect : MonoBehaviour
 	{
 		if (single == null)
 		{
-			GameObject obj = new GameObject ("FadeEffect");
-			DontDestroyOnLoad (obj);
-			single = obj.AddComponent<FadeEffect> ();
-			single.mask = obj.AddComponent<CanvasGroup> ();
+			GameObject go = new GameObject ("FadeEffect");
+			DontDestroyOnLoad (go);
+			single = go.AddComponent<FadeEffect> ();
+			single.mask = go.AddComponent<CanvasGroup> ();
 			single.mask.alpha = 0;
 			changingScene = false;
 		}

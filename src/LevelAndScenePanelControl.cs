@@ -111,16 +111,16 @@ public class LevelAndScenePanelControl : SDKComponent
     public void SetLevelButtonState()
     {
         // The button stays visible while any level is still locked.
-        bool flag = false;
+        bool anyLevelLocked = false;
         List<GDELevelData> levels = Main.Sington().GetDataList<GDELevelData>();
         for (int i = 0; i < levels.Count; i++)
         {
             if (levels[i].isunlcok == false)
             {
-                flag = true;
+                anyLevelLocked = true;
                 break;
             }
         }
-        allLevelButton.SetActive(flag);
+        allLevelButton.SetActive(anyLevelLocked);
     }
 }

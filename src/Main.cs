@@ -259,10 +259,10 @@ public class Main : MonoBehaviour
 				return;
 			}
 			SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
-			GameObject obj = Instantiate(Resources.Load("ExitGame")) as GameObject;
+			GameObject exitDialog = Instantiate(Resources.Load("ExitGame")) as GameObject;
 			// The name set here is what the GameObject.Find guard above looks for, so keep the two
 			// strings the same.
-			obj.name = "ExitGame";
+			exitDialog.name = "ExitGame";
 		}
 	}
 	public static void SellUnlockItems(GDEUnLockItemData item)

@@ -107,16 +107,16 @@ public class MissionArrow : MonoBehaviour {
         point2 = point2.normalized;
 
         // Angle between the vehicle's heading and the arrow, shifted so 90° maps to 0; e.g. 30°
-        // gives -60, so angle2 is 0.667.
+        // gives -60, so angleRatio is 0.667.
         float angle = Vector3.Angle(point, point2) - 90;
 
 
-        float angle2 = Mathf.Abs(angle) / 90;
+        float angleRatio = Mathf.Abs(angle) / 90;
 
-        // With defaults, angle2 0.667 gives x tilt 10 and z tilt 6.67; tilt moves from z to x as
+        // With defaults, angleRatio 0.667 gives x tilt 10 and z tilt 6.67; tilt moves from z to x as
         // the arrow points ahead or behind.
-        angleOffset.x = angle2 * value1;
-        angleOffset.z = (1 - angle2) * value2;
+        angleOffset.x = angleRatio * value1;
+        angleOffset.z = (1 - angleRatio) * value2;
 
     }
 }

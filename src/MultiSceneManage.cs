@@ -38,7 +38,7 @@ public class MultiSceneManage : MonoBehaviour {
     /// <returns></returns>
     public AsyncOperation LoadScene(string _sceneName = "scene1")
     {
-        AsyncOperation asy = null;
+        AsyncOperation operation = null;
         //有场景在运行
         if (nowScene != null)
         {
@@ -46,7 +46,7 @@ public class MultiSceneManage : MonoBehaviour {
             if (now_Scene.sceneName != _sceneName)
             {
                 Destroy(now_Scene.gameObject);
-                asy = LoadOneScene(_sceneName);
+                operation = LoadOneScene(_sceneName);
             }
             //场景一样什么都不做
             else
@@ -57,9 +57,9 @@ public class MultiSceneManage : MonoBehaviour {
         //没有场景运行
         else
         {
-            asy = LoadOneScene(_sceneName);
+            operation = LoadOneScene(_sceneName);
         }
-        return asy;
+        return operation;
     }
 
     /// <summary>
@@ -130,10 +130,10 @@ public class MultiSceneManage : MonoBehaviour {
     {
         if (single == null)
         {
-            GameObject temp = new GameObject();
-            temp.name = "MultiSceneManage";
-            DontDestroyOnLoad(temp);
-            single = temp.AddComponent<MultiSceneManage>();
+            GameObject managerObj = new GameObject();
+            managerObj.name = "MultiSceneManage";
+            DontDestroyOnLoad(managerObj);
+            single = managerObj.AddComponent<MultiSceneManage>();
             return single;
         }
         else

@@ -212,15 +212,15 @@ public class OiShowlPanel : MonoBehaviour
     {
         if (GameObject.Find("OilAddCanvas") == null)
         {
-            GameObject tmp = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
-            tmp.name = "OilAddCanvas";
+            GameObject canvas = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
+            canvas.name = "OilAddCanvas";
         }
         else
         {
             if (GameObject.Find("OilAddCanvas").activeInHierarchy)
                 return;
-            GameObject tmp = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
-            tmp.name = "OilAddCanvas";
+            GameObject canvas = Instantiate(Resources.Load("OilAddCanvas")) as GameObject;
+            canvas.name = "OilAddCanvas";
         }
     }
 }

@@ -16,7 +16,7 @@ public class OilAdder : SDKComponent
     public bool waitToAddOne = true;
     private double lastLifeTime;
     private float oneLifeWaitTime = 0;
-    private float decreaseTime ;
+    private float decreasePerTick ;
     public float RemainTime_24Hour;
     public string lastRemainTime_Oil = "lastRemainTime_Oil";
     public string realMoneyBuy_Oil = "realMoneyBuy_Oil";
@@ -49,7 +49,7 @@ public class OilAdder : SDKComponent
         // This is the fuel drained per coroutine tick. For example, a MaxOil of 100 with an
         // oilUseEmptyTime of 50 and 0.1 s ticks drains 0.2 per tick, which empties the tank in 50
         // s.
-        decreaseTime = Main.Sington().GetUserData().MaxOil/ Main.Sington().GetUserData().oilUseEmptyTime * waitTimeToCheckDecreaseOil;
+        decreasePerTick = Main.Sington().GetUserData().MaxOil/ Main.Sington().GetUserData().oilUseEmptyTime * waitTimeToCheckDecreaseOil;
         // On first launch, the refill deadline and the 24-hour deadline are seeded, and the
         // real-money flag is cleared.
         if (PlayerPrefs.GetInt("fristStart_Oil", 0) == 0)
@@ -280,7 +280,7 @@ public class OilAdder : SDKComponent
         yield return new WaitForSeconds(waitTimeToCheckDecreaseOil);
         if (decreaseOil)
         {
-            DecreasePLayerLife(decreaseTime);
+            DecreasePLayerLife(decreasePerTick);
         }
         StartCoroutine(DecreaseOil());
     }

@@ -72,13 +72,13 @@ public class PagePoint : MonoBehaviour
         points.Clear();
         for (int i = 0; i < maxNum; i++)
         {
-            GameObject temp = new GameObject();
-            temp.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
-            temp.name = "point" + i.ToString();
-            temp.transform.SetParent(this.transform);
-            temp.transform.localScale = Vector3.one;
-            points.Add(temp.GetComponent<Image>());
-            temp.GetComponent<Image>().color = color;
+            GameObject pointObject = new GameObject();
+            pointObject.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
+            pointObject.name = "point" + i.ToString();
+            pointObject.transform.SetParent(this.transform);
+            pointObject.transform.localScale = Vector3.one;
+            points.Add(pointObject.GetComponent<Image>());
+            pointObject.GetComponent<Image>().color = color;
 
         }
         FreashPosition();

@@ -25,15 +25,15 @@ public class PagePoint1 : MonoBehaviour {
 				Destroy(points[j].gameObject);
 		}
 		for (int i = 0; i < selector.maxPage; i++) {
-			GameObject tempObj = new GameObject();
-			Image img = tempObj.AddComponent<Image>();
+			GameObject pointObject = new GameObject();
+			Image img = pointObject.AddComponent<Image>();
 			// Zero size until FreashPoint calls SetNativeSize with the dot sprite.
 			img.rectTransform.sizeDelta = Vector2.zero;
-			tempObj.name = "point" + i;
-			tempObj.transform.SetParent(this.transform);
-			tempObj.transform.localScale = Vector3.one;
+			pointObject.name = "point" + i;
+			pointObject.transform.SetParent(this.transform);
+			pointObject.transform.localScale = Vector3.one;
 
-			points.Add(tempObj.GetComponent<Image>());
+			points.Add(pointObject.GetComponent<Image>());
 		}
 		FreashPosition ();
 	}

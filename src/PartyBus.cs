@@ -44,15 +44,15 @@ public class PartyBus : MonoBehaviour {
 		Main.Sington ().GetGameDate ().TryGetCustom (CarName, out carData);
 
 		if (carData != null) {
-			Texture pati = (Texture)Resources.Load (string.Format (texResourcePath, carData.nowpaint.resouce));
+			Texture paint = (Texture)Resources.Load (string.Format (texResourcePath, carData.nowpaint.resouce));
 			// These are shared material assets, so every renderer using them changes too.
-			body.SetTexture (texPropertyName, pati);
+			body.SetTexture (texPropertyName, paint);
 
 			Texture image = (Texture)Resources.Load (string.Format (texResourcePath, carData.nowimage.resouce));
 			body.SetTexture ("_Detail", image);
 
-			Texture aiWheel = (Texture)Resources.Load (string.Format (texResourcePath, carData.nowwheel.resouce));
-			wheel.SetTexture (texPropertyName, aiWheel);
+			Texture wheelTexture = (Texture)Resources.Load (string.Format (texResourcePath, carData.nowwheel.resouce));
+			wheel.SetTexture (texPropertyName, wheelTexture);
 
 		}
 

@@ -16,8 +16,8 @@ public class Replace : MonoBehaviour {
 		Debug.Log ("xdcfds");
 		// Snaps to ground height before spawning the replacement in the same place.
 		this.transform.position = new Vector3 (this.transform.position.x, 0, this.transform.position.z);
-		GameObject tempObj = (GameObject)Instantiate (replaceObj, this.transform.position, this.transform.rotation);
-		tempObj.transform.parent = this.transform.parent;
+		GameObject replacement = Instantiate (replaceObj, this.transform.position, this.transform.rotation);
+		replacement.transform.parent = this.transform.parent;
 		// The placeholder deletes itself on Awake, so it only exists in edit mode.
 		ExtensityMethod.DestroyObject (this.gameObject);
 	}

@@ -26,16 +26,16 @@ public class Shop : GameWindowInterface
 	{
 		base.OpenWindow ();
 		// Each Coins button is hidden and recorded so CloseWindow can show it again.
-		Coins[] coinTemp = FindObjectsOfType<Coins>();
-		foreach(Coins tem in coinTemp)
+		Coins[] allCoins = FindObjectsOfType<Coins>();
+		foreach(Coins coin in allCoins)
 		{
-			if(tem)
+			if(coin)
 			{
-				Transform temp = tem.transform.FindChild("Button") ;
-				if(temp)
+				Transform button = coin.transform.FindChild("Button") ;
+				if(button)
 				{
-					temp.gameObject.SetActive (false);
-					AddButton(temp.gameObject);
+					button.gameObject.SetActive (false);
+					AddButton(button.gameObject);
 				}
 			}
 		}

@@ -225,13 +225,13 @@ public class TrafficNavigation : MonoBehaviour
 		float dot = mapNavigationPathConfigure.dotSize;
 		for (int i = 0; i < route.Count; i++)
 		{
-			Vector2 a = map.WorldToMap(route[i]);
-			items.dotItems.Add(Item("Dot", parent, a, new Vector2(dot, dot), 0f));
+			Vector2 point = map.WorldToMap(route[i]);
+			items.dotItems.Add(Item("Dot", parent, point, new Vector2(dot, dot), 0f));
 			if (i + 1 < route.Count)
 			{
-				Vector2 leg = map.WorldToMap(route[i + 1]) - a;
+				Vector2 leg = map.WorldToMap(route[i + 1]) - point;
 				float angle = Vector3.Angle(Vector3.right, new Vector3(leg.x, leg.y, 0f)) * (leg.y < 0f ? -1f : 1f);
-				items.straightItems.Add(Item("Straight", parent, a + leg * 0.5f, new Vector2(leg.magnitude, mapNavigationPathConfigure.lineWidth), angle));
+				items.straightItems.Add(Item("Straight", parent, point + leg * 0.5f, new Vector2(leg.magnitude, mapNavigationPathConfigure.lineWidth), angle));
 			}
 		}
 	}
